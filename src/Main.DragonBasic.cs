@@ -100,12 +100,15 @@ namespace Dbasic {
                 // skills twice.
                 __main_listskillsa.Items.Clear();
                 // Each pass reads two lines, a name into column 1 and a second value into column
-                // 2, and the end test runs only after both reads. The row index starts at 1 and
-                // grows by one per pass.
+                // 2; the end of the file before a name ends the list. The row index starts at 1
+                // and grows by one per pass.
                 while (!(LCompareEqual(sVar13, "@eof@"))) {
-                    ctr1 = (int)++ctr1;
                     string sVar14 = ((StreamReader)htStreams["_main_c1"]).ReadLine();
                     sVar13 = sVar14 == null ? "@eof@" : sVar14;
+                    if (LCompareEqual(sVar13, "@eof@")) {
+                        break;
+                    }
+                    ctr1 = (int)++ctr1;
                     var__main_skills[(int)(ctr1), 1] = sVar13;
                     string sVar15 = ((StreamReader)htStreams["_main_c1"]).ReadLine();
                     sVar13 = sVar15 == null ? "@eof@" : sVar15;
@@ -224,9 +227,7 @@ namespace Dbasic {
                     __main_menuc8.Text = sVar31;
                     __main_buttonc8.Text = sVar31;
                 }
-                // The check uses "lastchar.gcx" while the open uses "LastChar.gcx". These match
-                // only because Windows file names ignore case.
-                if (File.Exists(Path.Combine(b4pdir, "lastchar.gcx")).ToString(cul).ToLower(cul) == "false") {
+                if (File.Exists(Path.Combine(b4pdir, "LastChar.gcx")).ToString(cul).ToLower(cul) == "false") {
                 } else {
                     // This file uses its own key "_main_q1", which does not clash with "_main_c1".
                     htStreams.Add("_main_q1", new CStreamReader(Path.Combine(b4pdir, "LastChar.gcx"), Encoding.UTF8));

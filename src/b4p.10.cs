@@ -1,8 +1,6 @@
 using System;
 using System.Windows.Forms;
 using Dbasic;
-using RuntimeLibrary;
-using B4pShared;
 
 namespace Dbasic {
 	public partial class b4p {

@@ -25,6 +25,7 @@ namespace Dbasic
 		public const double fixX = 1d;
 		public const double fixY = 1d;
 		public bool quitFlag = false;
+		public static System.Globalization.CultureInfo cul = System.Globalization.CultureInfo.InvariantCulture;
 		Other Other = null;
 		object[] localVars = null;
 		private string[] var__main_args;

@@ -1,0 +1,146 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using Dbasic;
+
+namespace Program.Tests
+{
+	// Starts the real program on its own STA thread; a timer started first runs each step inside
+	// the program's message loop and answers its message boxes, recording their texts.
+	public sealed class Run
+	{
+		public static readonly string Dir = AppDomain.CurrentDomain.BaseDirectory;
+		public readonly List<string> Messages = new List<string>();
+		// Given a message box's text, the caption of the button to click; null clicks the first.
+		public Func<string, string> Answer = text => null;
+		public b4p App;
+
+		public static string PathOf(string name)
+		{
+			return Path.Combine(Dir, name);
+		}
+
+		public static void Clean()
+		{
+			foreach (string folder in new[] { "characters", "SpellWeb" })
+			{
+				if (Directory.Exists(PathOf(folder)))
+					Directory.Delete(PathOf(folder), true);
+			}
+			File.Delete(PathOf("LastChar.gcx"));
+			File.Delete(PathOf("temp.txt"));
+			Directory.CreateDirectory(PathOf("characters"));
+		}
+
+		public T Get<T>(string name)
+		{
+			return (T)App.htControls["__main_" + name];
+		}
+
+		public string Text(string name)
+		{
+			return Get<Control>(name).Text;
+		}
+
+		public void Click(string name)
+		{
+			object control = App.htControls["__main_" + name];
+			if (control is MenuItem)
+				((MenuItem)control).PerformClick();
+			else
+				((Button)control).PerformClick();
+		}
+
+		public void Select(string name, int index)
+		{
+			object control = App.htControls["__main_" + name];
+			if (control is ComboBox)
+				((ComboBox)control).SelectedIndex = index;
+			else
+				((ListBox)control).SelectedIndex = index;
+		}
+
+		public void SelectText(string name, string item)
+		{
+			ListControl control = Get<ListControl>(name);
+			IList<object> items = control is ComboBox ? ((ComboBox)control).Items.Cast<object>().ToList() : ((ListBox)control).Items.Cast<object>().ToList();
+			Select(name, items.Select(i => i.ToString()).ToList().IndexOf(item));
+		}
+
+		public List<string> Items(string name)
+		{
+			object control = App.htControls["__main_" + name];
+			IEnumerable<object> items = control is ComboBox ? ((ComboBox)control).Items.Cast<object>() : ((ListBox)control).Items.Cast<object>();
+			return items.Select(i => i.ToString()).ToList();
+		}
+
+		public List<string> Errors()
+		{
+			return Messages.Where(m => m.StartsWith("An error occurred")).ToList();
+		}
+
+		public Run Start(params Action<Run>[] steps)
+		{
+			Exception failure = null;
+			Thread thread = new Thread(() =>
+			{
+				System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 20 };
+				int next = 0;
+				bool busy = false;
+				timer.Tick += delegate
+				{
+					Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm" && f.Visible);
+					if (box != null)
+					{
+						AnswerBox(box);
+						return;
+					}
+					App = (b4p)Thread.GetData(Thread.GetNamedDataSlot("b4p"));
+					if (busy || App == null || App.mainForm == null || !App.mainForm.Text.StartsWith("GreyChar"))
+						return;
+					busy = true;
+					try
+					{
+						if (next < steps.Length)
+							steps[next++](this);
+						else
+						{
+							timer.Stop();
+							App.mainForm.Close();
+						}
+					}
+					catch (Exception e)
+					{
+						failure = failure ?? e;
+						next = steps.Length;
+					}
+					busy = false;
+				};
+				timer.Start();
+				new b4p(new string[0]);
+				timer.Stop();
+			});
+			thread.SetApartmentState(ApartmentState.STA);
+			thread.Start();
+			if (!thread.Join(120000))
+				throw new TimeoutException("the program did not end");
+			if (failure != null)
+				throw new Exception("step failed; messages: " + string.Join(" | ", Messages), failure);
+			return this;
+		}
+
+		private void AnswerBox(Form box)
+		{
+			Type type = box.GetType();
+			string text = (string)type.GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(box);
+			Button[] buttons = ((Button[])type.GetField("buttons", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(box)).Where(b => b != null).ToArray();
+			Messages.Add(text);
+			string wanted = Answer(text);
+			(wanted == null ? buttons[0] : buttons.First(b => b.Text.Replace("&", "") == wanted)).PerformClick();
+		}
+	}
+}
