@@ -337,9 +337,8 @@ namespace Dbasic
 						bool var__main_tfound11 = false;
 						string var__main_sw11label = var__main_level;
 						while (true){
-							// Levels 1 to 4 give x3 and levels 5 to 8 give x4. An empty level
-							// gives x5. Any other level, including "0" or 9 and up, gives no
-							// backstab skill.
+							// Levels 1 to 4 give x3, levels 5 to 8 give x4 and any other level
+							// gives x5.
 							if (var__main_sw11label == "1" || var__main_sw11label == "2" || var__main_sw11label == "3" || var__main_sw11label == "4"){
 								__main_addskill("Backstab x3");
 								var__main_tfound11 = true;
@@ -348,7 +347,7 @@ namespace Dbasic
 								__main_addskill("Backstab x4");
 								var__main_tfound11 = true;
 							}
-							else if (var__main_sw11label == ""){
+							else {
 								__main_addskill("Backstab x5");
 								var__main_tfound11 = true;
 							}

@@ -711,40 +711,40 @@ namespace Dbasic {
                 var__main_qlast = var__main_rolledme;
                 __main_rollme();
                 var__main_rolledme = Math.Max(Double.Parse(var__main_rolledme == "" ? "0" : var__main_rolledme, cul), Double.Parse(var__main_qlast == "" ? "0" : var__main_qlast, cul)).ToString(cul);
-                // Each attribute list starts at the value 2, so the index is the value minus 2.
-                // For example, rolls of 7 and 11 keep 11, which is index 9. A result outside the
+                // Each attribute list starts at the value 3, so the index is the value minus 3.
+                // For example, rolls of 7 and 11 keep 11, which is index 8. A result outside the
                 // list makes SelectedIndex throw, and the attributes after it stay as they were.
-                __main_combostr.SelectedIndex = (int)(Double.Parse(var__main_rolledme == "" ? "0" : var__main_rolledme, cul) - 2);
+                __main_combostr.SelectedIndex = (int)(Double.Parse(var__main_rolledme == "" ? "0" : var__main_rolledme, cul) - 3);
                 __main_rollme();
                 var__main_qlast = var__main_rolledme;
                 __main_rollme();
                 var__main_rolledme = Math.Max(Double.Parse(var__main_rolledme == "" ? "0" : var__main_rolledme, cul), Double.Parse(var__main_qlast == "" ? "0" : var__main_qlast, cul)).ToString(cul);
-                __main_comboint.SelectedIndex = (int)(Double.Parse(var__main_rolledme == "" ? "0" : var__main_rolledme, cul) - 2);
+                __main_comboint.SelectedIndex = (int)(Double.Parse(var__main_rolledme == "" ? "0" : var__main_rolledme, cul) - 3);
                 __main_rollme();
                 var__main_qlast = var__main_rolledme;
                 __main_rollme();
                 var__main_rolledme = Math.Max(Double.Parse(var__main_rolledme == "" ? "0" : var__main_rolledme, cul), Double.Parse(var__main_qlast == "" ? "0" : var__main_qlast, cul)).ToString(cul);
-                __main_combowis.SelectedIndex = (int)(Double.Parse(var__main_rolledme == "" ? "0" : var__main_rolledme, cul) - 2);
+                __main_combowis.SelectedIndex = (int)(Double.Parse(var__main_rolledme == "" ? "0" : var__main_rolledme, cul) - 3);
                 __main_rollme();
                 var__main_qlast = var__main_rolledme;
                 __main_rollme();
                 var__main_rolledme = Math.Max(Double.Parse(var__main_rolledme == "" ? "0" : var__main_rolledme, cul), Double.Parse(var__main_qlast == "" ? "0" : var__main_qlast, cul)).ToString(cul);
-                __main_combocon.SelectedIndex = (int)(Double.Parse(var__main_rolledme == "" ? "0" : var__main_rolledme, cul) - 2);
+                __main_combocon.SelectedIndex = (int)(Double.Parse(var__main_rolledme == "" ? "0" : var__main_rolledme, cul) - 3);
                 __main_rollme();
                 var__main_qlast = var__main_rolledme;
                 __main_rollme();
                 var__main_rolledme = Math.Max(Double.Parse(var__main_rolledme == "" ? "0" : var__main_rolledme, cul), Double.Parse(var__main_qlast == "" ? "0" : var__main_qlast, cul)).ToString(cul);
-                __main_combodex.SelectedIndex = (int)(Double.Parse(var__main_rolledme == "" ? "0" : var__main_rolledme, cul) - 2);
+                __main_combodex.SelectedIndex = (int)(Double.Parse(var__main_rolledme == "" ? "0" : var__main_rolledme, cul) - 3);
                 __main_rollme();
                 var__main_qlast = var__main_rolledme;
                 __main_rollme();
                 var__main_rolledme = Math.Max(Double.Parse(var__main_rolledme == "" ? "0" : var__main_rolledme, cul), Double.Parse(var__main_qlast == "" ? "0" : var__main_qlast, cul)).ToString(cul);
-                __main_combocha.SelectedIndex = (int)(Double.Parse(var__main_rolledme == "" ? "0" : var__main_rolledme, cul) - 2);
+                __main_combocha.SelectedIndex = (int)(Double.Parse(var__main_rolledme == "" ? "0" : var__main_rolledme, cul) - 3);
                 __main_rollme();
                 var__main_qlast = var__main_rolledme;
                 __main_rollme();
                 var__main_rolledme = Math.Max(Double.Parse(var__main_rolledme == "" ? "0" : var__main_rolledme, cul), Double.Parse(var__main_qlast == "" ? "0" : var__main_qlast, cul)).ToString(cul);
-                __main_combomag.SelectedIndex = (int)(Double.Parse(var__main_rolledme == "" ? "0" : var__main_rolledme, cul) - 2);
+                __main_combomag.SelectedIndex = (int)(Double.Parse(var__main_rolledme == "" ? "0" : var__main_rolledme, cul) - 3);
                 return "";
             }
             catch (System.Exception var___main_errormessage) {

@@ -78,6 +78,21 @@ namespace Program.Tests
 			return items.Select(i => i.ToString()).ToList();
 		}
 
+		// The message texts that the action raises.
+		public List<string> Said(Action act)
+		{
+			int before = Messages.Count;
+			act();
+			return Messages.Skip(before).ToList();
+		}
+
+		public void Scores(params int[] scores)
+		{
+			string[] combos = { "combostr", "comboint", "combowis", "combocon", "combodex", "combocha", "combomag" };
+			for (int i = 0; i < scores.Length; i++)
+				Select(combos[i], scores[i] - 3);
+		}
+
 		public List<string> Errors()
 		{
 			return Messages.Where(m => m.StartsWith("An error occurred")).ToList();
@@ -88,21 +103,22 @@ namespace Program.Tests
 			Exception failure = null;
 			Thread thread = new Thread(() =>
 			{
+				// Two timers: a timer does not tick again while its own tick runs, and a step's
+				// message boxes must be answered while the step waits on them.
+				System.Windows.Forms.Timer answers = new System.Windows.Forms.Timer { Interval = 20 };
 				System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 20 };
 				int next = 0;
-				bool busy = false;
-				timer.Tick += delegate
+				answers.Tick += delegate
 				{
 					Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm" && f.Visible);
 					if (box != null)
-					{
 						AnswerBox(box);
-						return;
-					}
+				};
+				timer.Tick += delegate
+				{
 					App = (b4p)Thread.GetData(Thread.GetNamedDataSlot("b4p"));
-					if (busy || App == null || App.mainForm == null || !App.mainForm.Text.StartsWith("GreyChar"))
+					if (App == null || App.mainForm == null || !App.mainForm.Text.StartsWith("GreyChar"))
 						return;
-					busy = true;
 					try
 					{
 						if (next < steps.Length)
@@ -118,15 +134,16 @@ namespace Program.Tests
 						failure = failure ?? e;
 						next = steps.Length;
 					}
-					busy = false;
 				};
+				answers.Start();
 				timer.Start();
 				new b4p(new string[0]);
 				timer.Stop();
+				answers.Stop();
 			});
 			thread.SetApartmentState(ApartmentState.STA);
 			thread.Start();
-			if (!thread.Join(120000))
+			if (!thread.Join(30000))
 				throw new TimeoutException("the program did not end");
 			if (failure != null)
 				throw new Exception("step failed; messages: " + string.Join(" | ", Messages), failure);
