@@ -217,10 +217,10 @@ namespace Dbasic
 				{
 					number = "characters" + "\\" + "char8" + " " + "Desc.gcc";
 				}
-				// The whole description box is written with a single WriteLine; any line breaks
-				// inside the text stay in the file.
+				// The whole description box is written with a single Write and no line end, so
+				// loading gives back the same text; any line breaks inside the text stay in the file.
 				htStreams.Add("_main_c1", new CStreamWriter("" + Path.Combine(b4pdir,number), false, Encoding.UTF8));
-				((StreamWriter) htStreams["_main_c1"]).WriteLine("" + __main_textboxdesc.Text);
+				((StreamWriter) htStreams["_main_c1"]).Write("" + __main_textboxdesc.Text);
 				if (htStreams.Contains("_main_c1")) {((IStream) htStreams["_main_c1"]).Close(); htStreams.Remove("_main_c1"); GC.Collect();}
 				// The equipment text goes to "charN Equip.gcc", chosen the same way as the file
 				// names above.
@@ -257,7 +257,7 @@ namespace Dbasic
 					number = "characters" + "\\" + "char8" + " " + "Equip.gcc";
 				}
 				htStreams.Add("_main_c1", new CStreamWriter("" + Path.Combine(b4pdir,number), false, Encoding.UTF8));
-				((StreamWriter) htStreams["_main_c1"]).WriteLine("" + __main_textboxequip.Text);
+				((StreamWriter) htStreams["_main_c1"]).Write("" + __main_textboxequip.Text);
 				if (htStreams.Contains("_main_c1")) {((IStream) htStreams["_main_c1"]).Close(); htStreams.Remove("_main_c1"); GC.Collect();}
 				// The items text goes to "charN Items.gcc", chosen the same way.
 				if(__main_menuc1.Checked.ToString(Dbasic.b4p.cul).ToLower() == "true" )
@@ -293,7 +293,7 @@ namespace Dbasic
 					number = "characters" + "\\" + "char8" + " " + "Items.gcc";
 				}
 				htStreams.Add("_main_c1", new CStreamWriter("" + Path.Combine(b4pdir,number), false, Encoding.UTF8));
-				((StreamWriter) htStreams["_main_c1"]).WriteLine("" + __main_textboxitems.Text);
+				((StreamWriter) htStreams["_main_c1"]).Write("" + __main_textboxitems.Text);
 				if (htStreams.Contains("_main_c1")) {((IStream) htStreams["_main_c1"]).Close(); htStreams.Remove("_main_c1"); GC.Collect();}
 				// The skills list goes to "charN Skills.gcc", chosen the same way.
 				if(__main_menuc1.Checked.ToString(Dbasic.b4p.cul).ToLower() == "true" )

@@ -93,6 +93,12 @@ namespace Program.Tests
 				Select(combos[i], scores[i] - 3);
 		}
 
+		// Chooses a row of the weapons grid as a click on its first cell does.
+		public void ChooseRow(int row)
+		{
+			typeof(DataGridView).GetMethod("OnCellClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(Get<DataGridView>("tablewpn"), new object[] { new DataGridViewCellEventArgs(0, row) });
+		}
+
 		public List<string> Errors()
 		{
 			return Messages.Where(m => m.StartsWith("An error occurred")).ToList();
@@ -117,7 +123,7 @@ namespace Program.Tests
 				timer.Tick += delegate
 				{
 					App = (b4p)Thread.GetData(Thread.GetNamedDataSlot("b4p"));
-					if (App == null || App.mainForm == null || !App.mainForm.Text.StartsWith("GreyChar"))
+					if (App == null || App.mainForm == null || !App.mainForm.Visible || !App.mainForm.Text.StartsWith("GreyChar"))
 						return;
 					try
 					{

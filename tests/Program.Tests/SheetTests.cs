@@ -153,9 +153,9 @@ namespace Program.Tests
 				run.Get<TextBox>("textboxitems").Text = "Ring";
 				run.Get<TextBox>("textboxlangs").Text = "Elvish";
 				run.Click("menuc1");
-				Assert.Equal("Tall\r\nGrey eyes\r\n", run.Text("textboxdesc").Replace("\r\n", "\n").Replace("\n", "\r\n"));
-				Assert.Equal("Rope", run.Text("textboxequip").TrimEnd());
-				Assert.Equal("Ring", run.Text("textboxitems").TrimEnd());
+				Assert.Equal("Tall\r\nGrey eyes", run.Text("textboxdesc"));
+				Assert.Equal("Rope", run.Text("textboxequip"));
+				Assert.Equal("Ring", run.Text("textboxitems"));
 				Assert.Equal("Elvish", run.Text("textboxlangs"));
 			});
 		}
