@@ -205,6 +205,7 @@ namespace Dbasic.EnhancedControls
 			column.Name = name;
 			column.HeaderText = name;
 			column.DataPropertyName = name;
+			column.SortMode = sortable ? DataGridViewColumnSortMode.Automatic : DataGridViewColumnSortMode.NotSortable;
 			if (width > 0)
 				column.Width = width;
 			else
