@@ -93,6 +93,7 @@ namespace Dbasic {
 		}
 		private string __main_buttonbook_click() {
             try {
+                this.__main_loadspellbook();
                 this.__main_formspellbook.show();
                 return "";
             }
