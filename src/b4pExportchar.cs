@@ -53,7 +53,7 @@ public partial class b4p {
 			spells = "";
 			var__main_tempspellstable = "";
 			//build spells table
-			if (__main_listboxspellsh.Items.Count > 1) {
+			if (__main_listboxspellsh.Items.Count > 0) {
 				p = "";
 				i = "0";
 				loop1 = __main_listboxspellsh.Items.Count - 1;
@@ -101,32 +101,31 @@ public partial class b4p {
 					loopexit1 = false;
 					var1 = q;
 					while (true) {
-						// Every recognised school writes into row 1, and column 0 of that row
-						// stores the school code. After the fill loop, the row label is the school
-						// of the last matching entry.
+						// Each recognised school writes into its own row (So 1, Pr 2, Dr 3, El 4,
+						// Il 5), and column 0 of that row stores the school code.
 						if (var1 == "So") {
 							var__main_spellstable[1, (int)(o == "" ? 0 : double.Parse(o, cul))] = var__main_spellstable[1, (int)(o == "" ? 0 : double.Parse(o, cul))] + n + ", ";
 							var__main_spellstable[1, 0] = q;
 							loopexit1 = true;
 							break;
 						} else if (var1 == "Pr") {
-							var__main_spellstable[1, (int)(o == "" ? 0 : double.Parse(o, cul))] = var__main_spellstable[1, (int)(o == "" ? 0 : double.Parse(o, cul))] + n + ", ";
-							var__main_spellstable[1, 0] = q;
+							var__main_spellstable[2, (int)(o == "" ? 0 : double.Parse(o, cul))] = var__main_spellstable[2, (int)(o == "" ? 0 : double.Parse(o, cul))] + n + ", ";
+							var__main_spellstable[2, 0] = q;
 							loopexit1 = true;
 							break;
 						} else if (var1 == "Dr") {
-							var__main_spellstable[1, (int)(o == "" ? 0 : double.Parse(o, cul))] = var__main_spellstable[1, (int)(o == "" ? 0 : double.Parse(o, cul))] + n + ", ";
-							var__main_spellstable[1, 0] = q;
+							var__main_spellstable[3, (int)(o == "" ? 0 : double.Parse(o, cul))] = var__main_spellstable[3, (int)(o == "" ? 0 : double.Parse(o, cul))] + n + ", ";
+							var__main_spellstable[3, 0] = q;
 							loopexit1 = true;
 							break;
 						} else if (var1 == "El") {
-							var__main_spellstable[1, (int)(o == "" ? 0 : double.Parse(o, cul))] = var__main_spellstable[1, (int)(o == "" ? 0 : double.Parse(o, cul))] + n + ", ";
-							var__main_spellstable[1, 0] = q;
+							var__main_spellstable[4, (int)(o == "" ? 0 : double.Parse(o, cul))] = var__main_spellstable[4, (int)(o == "" ? 0 : double.Parse(o, cul))] + n + ", ";
+							var__main_spellstable[4, 0] = q;
 							loopexit1 = true;
 							break;
 						} else if (var1 == "Il") {
-							var__main_spellstable[1, (int)(o == "" ? 0 : double.Parse(o, cul))] = var__main_spellstable[1, (int)(o == "" ? 0 : double.Parse(o, cul))] + n + ", ";
-							var__main_spellstable[1, 0] = q;
+							var__main_spellstable[5, (int)(o == "" ? 0 : double.Parse(o, cul))] = var__main_spellstable[5, (int)(o == "" ? 0 : double.Parse(o, cul))] + n + ", ";
+							var__main_spellstable[5, 0] = q;
 							loopexit1 = true;
 							break;
 						} else if (var1 == "") {
