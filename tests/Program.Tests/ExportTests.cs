@@ -11,30 +11,6 @@ namespace Program.Tests
 {
 	public class ExportTests
 	{
-		private static Run Program(params Action<Run>[] steps)
-		{
-			Run.Clean();
-			Run result = new Run().Start(steps);
-			Assert.Empty(result.Errors());
-			return result;
-		}
-
-		private static void AddSpell(Run run, string list, string spell)
-		{
-			run.Click("menuspells");
-			run.SelectText("combospelltable", list);
-			run.SelectText("listboxspellsa", spell);
-			run.Click("buttonaddspell");
-		}
-
-		private static void Level(Run run, string className, string xp)
-		{
-			run.SelectText("comboclass", className);
-			run.Click("menustats");
-			run.Get<TextBox>("textxp").Text = xp;
-			run.Click("buttoncalcxp");
-		}
-
 		private static string Export(Run run)
 		{
 			run.Click("buttonrtf");
@@ -44,26 +20,19 @@ namespace Program.Tests
 			return File.ReadAllText(Run.PathOf("characters/" + run.Text("textname") + ".htm"));
 		}
 
-		private static void Equip(Run run, int row, string weapon)
-		{
-			run.Click("menuwnew");
-			run.ChooseRow(row);
-			run.SelectText("comboboxwpn", weapon);
-			run.Click("buttonwpndone");
-		}
-
 		[Fact]
 		public void CharacterSheetExport()
 		{
-			Program(run =>
+			Run.Fresh(run =>
 			{
 				run.Get<TextBox>("textname").Text = "Mira";
 				run.Scores(17, 16, 13, 16, 15, 12, 16);
-				Level(run, "Sorcerer", "0");
+				run.SelectText("comboclass", "Sorcerer");
+				run.Xp("0");
 				run.Get<NumericUpDown>("numhp").Value = 20;
 				run.Get<NumericUpDown>("numspellpoints").Value = 3;
-				Equip(run, 0, "Dagger");
-				AddSpell(run, "Sorcerer1", "Sleep (So1)");
+				run.Equip(0, "Dagger", "");
+				run.AddSpell("Sorcerer1", "Sleep (So1)");
 				string[] sheet = Export(run).Split('\n').Select(l => l.TrimEnd('\r')).ToArray();
 				Assert.Equal("<html>", sheet[0]);
 				Assert.DoesNotMatch(new Regex(@"\|[A-Z0-9]+\|"), string.Join("\n", sheet));
@@ -81,10 +50,10 @@ namespace Program.Tests
 		[Fact]
 		public void SpellbookExport()
 		{
-			Program(run =>
+			Run.Fresh(run =>
 			{
-				AddSpell(run, "Sorcerer1", "Sleep (So1)");
-				AddSpell(run, "Illusion1", "Blur (Il1)");
+				run.AddSpell("Sorcerer1", "Sleep (So1)");
+				run.AddSpell("Illusion1", "Blur (Il1)");
 				string away = Run.PathOf("spells/Blur.gcl");
 				File.Move(away, away + ".away");
 				List<string> said;
@@ -104,7 +73,7 @@ namespace Program.Tests
 		[Fact]
 		public void SpellWebExport()
 		{
-			Program(run =>
+			Run.Fresh(run =>
 			{
 				Assert.Equal(new[] { "Complete spellbook exported to HTM" }, run.Said(() => run.Click("menuexportspells")));
 				Assert.Contains("<frame name=\"left\" src=\"GSpellsContents.htm\" />", File.ReadAllLines(Run.PathOf("SpellWeb/GSpells.htm")));
@@ -120,25 +89,26 @@ namespace Program.Tests
 		[Fact]
 		public void SheetRules()
 		{
-			Program(run =>
+			Run.Fresh(run =>
 			{
 				run.Get<TextBox>("textboxdesc").Text = "Tall\r\n\r\nGrey eyes";
-				AddSpell(run, "Sorcerer2", "Web (So2)");
-				AddSpell(run, "Illusion1", "Blur (Il1)");
-				AddSpell(run, "Sorcerer2", "Knock (So2)");
+				run.AddSpell("Sorcerer2", "Web (So2)");
+				run.AddSpell("Illusion1", "Blur (Il1)");
+				run.AddSpell("Sorcerer2", "Knock (So2)");
 				foreach (string weapon in new[] { "Dagger", "Mace", "Halberd" })
-					Equip(run, Array.IndexOf(new[] { "Dagger", "Mace", "Halberd" }, weapon) * 2, weapon);
+					run.Equip(Array.IndexOf(new[] { "Dagger", "Mace", "Halberd" }, weapon) * 2, weapon, "");
 				string sheet = Export(run);
 				Assert.Contains("<p>Tall<br>Grey eyes<br></p>", sheet);
 				Assert.Contains("<table><tr><td>So2:</td><td> Knock, Web</td></tr><tr><td>Il1:</td><td> Blur</td></tr></table>", sheet);
 				Assert.DoesNotContain("<tr><td>.</td></tr>", sheet);
-				Equip(run, 6, "Short Bow");
+				run.Equip(6, "Short Bow", "");
 				sheet = Export(run);
 				Assert.Contains("<tr><td>.</td></tr>", sheet);
 				Assert.Contains("<font color=Red>Short Bow</font>", sheet);
 				foreach (var thac0 in new[] { Tuple.Create("Fighter", "16000", "16"), Tuple.Create("Sorcerer", "20000", "19"), Tuple.Create("Thief", "10000", "18"), Tuple.Create("Druid", "13000", "18"), Tuple.Create("Battlemage", "20000", "18") })
 				{
-					Level(run, thac0.Item1, thac0.Item2);
+					run.SelectText("comboclass", thac0.Item1);
+				run.Xp(thac0.Item2);
 					Assert.Contains("THAC0</td><td>" + thac0.Item3 + "<", Export(run));
 				}
 			});

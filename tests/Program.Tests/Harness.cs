@@ -99,9 +99,42 @@ namespace Program.Tests
 			typeof(DataGridView).GetMethod("OnCellClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(Get<DataGridView>("tablewpn"), new object[] { new DataGridViewCellEventArgs(0, row) });
 		}
 
+		public void Equip(int row, string weapon, string note)
+		{
+			Click("menuwnew");
+			ChooseRow(row);
+			SelectText("comboboxwpn", weapon);
+			Get<TextBox>("textboxwpnnote").Text = note;
+			Click("buttonwpndone");
+		}
+
+		public void AddSpell(string list, string spell)
+		{
+			Click("menuspells");
+			SelectText("combospelltable", list);
+			SelectText("listboxspellsa", spell);
+			Click("buttonaddspell");
+		}
+
+		public void Xp(string xp)
+		{
+			Click("menustats");
+			Get<TextBox>("textxp").Text = xp;
+			Click("buttoncalcxp");
+		}
+
 		public List<string> Errors()
 		{
 			return Messages.Where(m => m.StartsWith("An error occurred")).ToList();
+		}
+
+		// A run from no saved characters that must raise no error report.
+		public static Run Fresh(params Action<Run>[] steps)
+		{
+			Clean();
+			Run result = new Run().Start(steps);
+			Xunit.Assert.Empty(result.Errors());
+			return result;
 		}
 
 		public Run Start(params Action<Run>[] steps)

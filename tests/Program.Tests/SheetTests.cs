@@ -18,18 +18,10 @@ namespace Program.Tests
 			}
 		}
 
-		private static Run Sheet(params Action<Run>[] steps)
-		{
-			Run.Clean();
-			Run run = new Run().Start(steps);
-			Assert.Empty(run.Errors());
-			return run;
-		}
-
 		[Fact]
 		public void AbilityChoiceRecalculatesTheSheet()
 		{
-			Sheet(run =>
+			Run.Fresh(run =>
 			{
 				run.Scores(18, 15, 15, 16, 16, 16, 15);
 				string results = run.Text("statresults");
@@ -46,7 +38,7 @@ namespace Program.Tests
 		[Fact]
 		public void RollShowsEachScoreAsRolled()
 		{
-			Sheet(run =>
+			Run.Fresh(run =>
 			{
 				run.Click("menustats");
 				typeof(b4p).GetField("rnd", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(run.App, new Sixes());
@@ -60,16 +52,14 @@ namespace Program.Tests
 		[Fact]
 		public void ClassChoiceSetsHitDiceAndWarns()
 		{
-			Sheet(run =>
+			Run.Fresh(run =>
 			{
 				Assert.Equal(new[] { "You don't qualify for that class!" }, run.Said(() => run.SelectText("comboclass", "Fighter")));
 				Assert.Equal("Hit Points (d12 hit dice+0/level)", run.Text("labelhp"));
 				run.Scores(13, 13, 13, 16, 13, 13, 15);
 				Assert.Empty(run.Said(() => run.SelectText("comboclass", "Sorcerer")));
 				Assert.Equal("Hit Points (d6 hit dice+2/level)", run.Text("labelhp"));
-				run.Click("menustats");
-				run.Get<TextBox>("textxp").Text = "2500";
-				run.Click("buttoncalcxp");
+				run.Xp("2500");
 				Assert.Equal("Level: 2 next at: 5,000", run.Text("labellevel"));
 			});
 		}
@@ -77,7 +67,7 @@ namespace Program.Tests
 		[Fact]
 		public void XpSetsLevelAndAddsClassSkills()
 		{
-			Sheet(run =>
+			Run.Fresh(run =>
 			{
 				run.Scores(13, 13, 13, 13, 15);
 				run.SelectText("comboclass", "Thief");
@@ -88,9 +78,7 @@ namespace Program.Tests
 				Assert.Contains("Backstab x5", run.Items("listskillsh"));
 				Assert.Contains("Pick Locks", run.Items("listskillsh"));
 				Assert.False(run.Get<Form>("formstats").Visible);
-				run.Click("menustats");
-				run.Get<TextBox>("textxp").Text = "5000";
-				run.Click("buttoncalcxp");
+				run.Xp("5000");
 				Assert.Equal("Level: 4 next at: 10,000", run.Text("labellevel"));
 				Assert.Contains("Backstab x3", run.Items("listskillsh"));
 			});
@@ -99,7 +87,7 @@ namespace Program.Tests
 		[Fact]
 		public void ArmourPickOffersAcWithDex()
 		{
-			Sheet(run =>
+			Run.Fresh(run =>
 			{
 				run.Scores(13, 13, 13, 13, 16);
 				run.Answer = text => "No";
@@ -118,7 +106,7 @@ namespace Program.Tests
 		[Fact]
 		public void SkillsAddDeleteUnlistedAndDetails()
 		{
-			Sheet(run =>
+			Run.Fresh(run =>
 			{
 				run.Click("menuskills");
 				Assert.Equal(new[] { "Select a skill to add first!" }, run.Said(() => run.Click("buttonaddskill")));
@@ -143,7 +131,7 @@ namespace Program.Tests
 		[Fact]
 		public void NotesKeepTheirTexts()
 		{
-			Sheet(run =>
+			Run.Fresh(run =>
 			{
 				run.Click("buttonmenunotes");
 				Assert.Same(run.Get<CEnhancedForm>("formnotes"), run.App.shownForm);
@@ -163,7 +151,7 @@ namespace Program.Tests
 		[Fact]
 		public void ScreenButtonsOpenTheirScreens()
 		{
-			Sheet(run =>
+			Run.Fresh(run =>
 			{
 				foreach (string screen in new[] { "stats", "wnew", "armour", "skills", "spells", "notes" })
 				{
@@ -178,7 +166,7 @@ namespace Program.Tests
 		[Fact]
 		public void XpTableBoundaries()
 		{
-			Sheet(run =>
+			Run.Fresh(run =>
 			{
 				run.Click("menustats");
 				TextBox xp = run.Get<TextBox>("textxp");
@@ -194,7 +182,7 @@ namespace Program.Tests
 		[Fact]
 		public void ClassQualificationTable()
 		{
-			Sheet(run =>
+			Run.Fresh(run =>
 			{
 				string[] classes = { "Archer", "Assassin", "Barbarian", "Battlemage", "Druid", "Fighter", "Martial Artist", "Paladin", "Priest", "Ranger", "Rider", "Sorcerer", "Sword Cultist", "Thief" };
 				run.Scores(12, 12, 12, 12, 12, 12, 12);
@@ -212,7 +200,7 @@ namespace Program.Tests
 		[Fact]
 		public void SkillFormulasAndTwoHandedAttacks()
 		{
-			Sheet(run =>
+			Run.Fresh(run =>
 			{
 				run.Click("menustats");
 				run.Click("menuskills");
@@ -236,7 +224,7 @@ namespace Program.Tests
 		[Fact]
 		public void VampyreRace()
 		{
-			Sheet(run =>
+			Run.Fresh(run =>
 			{
 				run.Click("menustats");
 				run.Get<TextBox>("textboxrace").Text = "Vampyre";

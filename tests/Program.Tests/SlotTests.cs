@@ -84,18 +84,9 @@ namespace Program.Tests
 				run.Click("menuskills");
 				run.SelectText("listskillsa", "Evaluate");
 				run.Click("buttonaddskill");
-				run.Click("menuspells");
-				run.SelectText("combospelltable", "Sorcerer1");
-				run.SelectText("listboxspellsa", "Sleep (So1)");
-				run.Click("buttonaddspell");
-				run.Click("menuwnew");
-				foreach (int row in new[] { 0, 7 })
-				{
-					run.ChooseRow(row);
-					run.SelectText("comboboxwpn", row == 0 ? "Dagger" : "Mace");
-					run.Get<TextBox>("textboxwpnnote").Text = "+1";
-					run.Click("buttonwpndone");
-				}
+				run.AddSpell("Sorcerer1", "Sleep (So1)");
+				run.Equip(0, "Dagger", "+1");
+				run.Equip(7, "Mace", "+1");
 				before = Snapshot(run);
 				run.Click("buttonc2");
 				run.Click("buttonc1");

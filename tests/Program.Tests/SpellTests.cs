@@ -10,16 +10,6 @@ namespace Program.Tests
 {
 	public class SpellTests
 	{
-		private static Run Spells(params Action<Run>[] steps)
-		{
-			Run.Clean();
-			List<Action<Run>> all = new List<Action<Run>> { run => run.Click("buttonmenuspells") };
-			all.AddRange(steps);
-			Run result = new Run().Start(all.ToArray());
-			Assert.Empty(result.Errors());
-			return result;
-		}
-
 		// Runs the action while the named spell file is away.
 		private static void Without(string spell, Action act)
 		{
@@ -38,7 +28,7 @@ namespace Program.Tests
 		[Fact]
 		public void ChooseAddAndDeleteSpells()
 		{
-			Spells(run =>
+			Run.Fresh(run => run.Click("buttonmenuspells"), run =>
 			{
 				run.SelectText("combospelltable", "Sorcerer1");
 				Assert.Equal(new[] { "Charm Person (So1)", "Magic Missile (So1)", "Sleep (So1)", "Tenser's Floating Disc (So1)" }, run.Items("listboxspellsa"));
@@ -60,7 +50,7 @@ namespace Program.Tests
 		[Fact]
 		public void SpellDetails()
 		{
-			Spells(run =>
+			Run.Fresh(run => run.Click("buttonmenuspells"), run =>
 			{
 				Assert.Equal(new[] { "Select a spell for details lookup!" }, run.Said(() => run.Click("buttonspellqa")));
 				Assert.Equal(new[] { "Select a spell for details lookup!" }, run.Said(() => run.Click("buttonspellqh")));
@@ -79,7 +69,7 @@ namespace Program.Tests
 		[Fact]
 		public void MagicToSpellPointsAndTestSpells()
 		{
-			Spells(run =>
+			Run.Fresh(run => run.Click("buttonmenuspells"), run =>
 			{
 				run.Scores(13, 13, 13, 13, 13, 13, 17);
 				run.Click("menumagtospell");
@@ -94,7 +84,7 @@ namespace Program.Tests
 		[Fact]
 		public void SpellbookListsEverySpellTagged()
 		{
-			Spells(run =>
+			Run.Fresh(run => run.Click("buttonmenuspells"), run =>
 			{
 				run.Click("buttonbook");
 				Assert.Same(run.Get<CEnhancedForm>("formspellbook"), run.App.shownForm);
@@ -113,7 +103,7 @@ namespace Program.Tests
 		[Fact]
 		public void SpellsPerLevelByClassAndScore()
 		{
-			Spells(run =>
+			Run.Fresh(run => run.Click("buttonmenuspells"), run =>
 			{
 				run.SelectText("comboclass", "Sorcerer");
 				var cases = new[]
@@ -135,9 +125,7 @@ namespace Program.Tests
 					run.SelectText("comboclass", c.Item1);
 					bool wisdom = c.Item1 != "Sorcerer" && c.Item1 != "Battlemage";
 					run.Scores(17, wisdom ? 13 : c.Item2, wisdom ? c.Item2 : 13, 16, 16, 16, 16);
-					run.Click("menustats");
-					run.Get<TextBox>("textxp").Text = c.Item3;
-					run.Click("buttoncalcxp");
+					run.Xp(c.Item3);
 					Assert.Equal(c.Item4, run.Text("labelspellslevel"));
 				}
 				run.SelectText("comboclass", "Fighter");

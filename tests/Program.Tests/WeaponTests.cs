@@ -8,52 +8,26 @@ namespace Program.Tests
 {
 	public class WeaponTests
 	{
-		private static void Equip(Run run, int row, string weapon, string note)
-		{
-			run.ChooseRow(row);
-			run.SelectText("comboboxwpn", weapon);
-			run.Get<TextBox>("textboxwpnnote").Text = note;
-			run.Click("buttonwpndone");
-		}
-
 		private static List<string> Stats(Run run)
 		{
 			return run.Get<DataGridView>("tablewpn").Rows.Cast<DataGridViewRow>().Select(r => r.Cells["Stats"].Value.ToString()).ToList();
 		}
 
-		private static void Level(Run run, string xp)
+		[Fact]
+		public void GridShowsSlotsAndEditsThem()
 		{
-			run.Click("menustats");
-			run.Get<TextBox>("textxp").Text = xp;
-			run.Click("buttoncalcxp");
-			run.Click("menuwnew");
-		}
-
-		private static Run Weapons(params Action<Run>[] steps)
-		{
-			Run.Clean();
-			List<Action<Run>> all = new List<Action<Run>> { run =>
+			Run.Fresh(run =>
 			{
 				run.SelectText("comboclass", "Fighter");
 				run.Scores(17, 15, 13, 13, 17, 13, 13);
 				run.Click("buttonmenuwnew");
-			} };
-			all.AddRange(steps);
-			Run result = new Run().Start(all.ToArray());
-			Assert.Empty(result.Errors());
-			return result;
-		}
-
-		[Fact]
-		public void GridShowsSlotsAndEditsThem()
-		{
-			Weapons(run =>
+			}, run =>
 			{
 				Assert.Equal(Enumerable.Repeat("No data", 9), Stats(run));
 				run.ChooseRow(2);
 				Assert.True(run.Get<Panel>("panelwpn").Visible);
 				Assert.Equal("None", run.Text("comboboxwpn"));
-				Equip(run, 2, "Dagger", "spare");
+				run.Equip(2, "Dagger", "spare");
 				Assert.False(run.Get<Panel>("panelwpn").Visible);
 				DataGridViewRow row = run.Get<DataGridView>("tablewpn").Rows[2];
 				Assert.Equal(new object[] { "Dagger", "Att 1@+1 1d4+1.5 19-20 parries 1@39%", "spare", "2" }, row.Cells.Cast<DataGridViewCell>().Select(c => c.Value));
@@ -63,7 +37,7 @@ namespace Program.Tests
 				run.SelectText("comboboxwpn", "Mace");
 				run.Click("buttonwpncancel");
 				Assert.False(run.Get<Panel>("panelwpn").Visible);
-				Equip(run, 4, "SMALL", "");
+				run.Equip(4, "SMALL", "");
 				Assert.Equal(new[] { "None", "None", "Dagger", "None", "None" }, run.Get<DataGridView>("tablewpn").Rows.Cast<DataGridViewRow>().Take(5).Select(r => r.Cells["Name"].Value));
 				Assert.Equal("Display weapons for Fighter", run.Get<MenuItem>("menuclassweapons").Text);
 				Assert.Equal(new[] { "1 large, 1 medium, 1 small, shield" }, run.Said(() => run.Click("menuclassweapons")));
@@ -73,13 +47,20 @@ namespace Program.Tests
 		[Fact]
 		public void AttackAndParryTiersByLevel()
 		{
-			Weapons(run =>
+			Run.Fresh(run =>
 			{
-				Equip(run, 0, "Long Sword", "");
+				run.SelectText("comboclass", "Fighter");
+				run.Scores(17, 15, 13, 13, 17, 13, 13);
+				run.Click("buttonmenuwnew");
+			}, run =>
+			{
+				run.Equip(0, "Long Sword", "");
 				Assert.Equal("Att 1@+1 1d8+2 19-20 parries 1@56%", Stats(run)[0]);
-				Level(run, "16000");
+				run.Xp("16000");
+				run.Click("menuwnew");
 				Assert.Equal("Att 2@+1 1d8+6 19-20 parries 2@76% LD 34%", Stats(run)[0]);
-				Level(run, "4250000");
+				run.Xp("4250000");
+				run.Click("menuwnew");
 				Assert.Equal("Att 7@+1 1d8+26 19-20 parries 7@176% LD 134% Stun 15+ Whirlwind 2/rd Decap 18+", Stats(run)[0]);
 			});
 		}
@@ -87,15 +68,20 @@ namespace Program.Tests
 		[Fact]
 		public void DefenceNotesAndMissileRules()
 		{
-			Weapons(run =>
+			Run.Fresh(run =>
 			{
-				Equip(run, 0, "Dagger", "");
-				Equip(run, 1, "Short Sword", "");
-				Equip(run, 2, "Halberd", "");
-				Equip(run, 3, "Short Bow", "");
-				Equip(run, 4, "Long Sword", "XL +2");
-				Equip(run, 5, "Mace", "NP");
-				Equip(run, 6, "Short Bow", "NP");
+				run.SelectText("comboclass", "Fighter");
+				run.Scores(17, 15, 13, 13, 17, 13, 13);
+				run.Click("buttonmenuwnew");
+			}, run =>
+			{
+				run.Equip(0, "Dagger", "");
+				run.Equip(1, "Short Sword", "");
+				run.Equip(2, "Halberd", "");
+				run.Equip(3, "Short Bow", "");
+				run.Equip(4, "Long Sword", "XL +2");
+				run.Equip(5, "Mace", "NP");
+				run.Equip(6, "Short Bow", "NP");
 				Assert.Equal(new[]
 				{
 					"Att 1@+1 1d4+1.5 19-20 parries 1@39%",
@@ -112,14 +98,21 @@ namespace Program.Tests
 		[Fact]
 		public void KatanaRules()
 		{
-			Weapons(run =>
+			Run.Fresh(run =>
 			{
-				Equip(run, 0, "Katana", "");
-				Equip(run, 1, "Katana (I)", "");
-				Level(run, "250000");
+				run.SelectText("comboclass", "Fighter");
+				run.Scores(17, 15, 13, 13, 17, 13, 13);
+				run.Click("buttonmenuwnew");
+			}, run =>
+			{
+				run.Equip(0, "Katana", "");
+				run.Equip(1, "Katana (I)", "");
+				run.Xp("250000");
+				run.Click("menuwnew");
 				Assert.DoesNotContain("WW Attack", Stats(run)[0]);
 				Assert.Equal("Att 4@+1 1d10+10 19-20/Kill parries 3@67% Disarm 76% LD 66% Kill 21+", Stats(run)[1]);
-				Level(run, "1250000");
+				run.Xp("1250000");
+				run.Click("menuwnew");
 				Assert.EndsWith(" WW Attack", Stats(run)[0]);
 			});
 		}
