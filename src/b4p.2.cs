@@ -257,7 +257,7 @@ __main_statresults.Text = __main_statresults.Text+"Paladin, ";
 }
 if ((var__main_wisdom==""?0d:Double.Parse(var__main_wisdom,cul))>=15d)
 {
-__main_statresults.Text = __main_statresults.Text+"Cleric, ";
+__main_statresults.Text = __main_statresults.Text+"Priest, ";
 }
 if ((var__main_wisdom==""?0d:Double.Parse(var__main_wisdom,cul))>=13d)
 {

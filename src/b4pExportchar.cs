@@ -405,7 +405,7 @@ public partial class b4p {
 			if (LCompareEqual(var__main_class, "Thief")) {
 				var__main_charthaco = var__main_thaco[2, (int)(var__main_level == "" ? 0 : double.Parse(var__main_level, cul))] ?? "";
 			}
-			if (LCompareEqual(var__main_class, "Cleric")) {
+			if (LCompareEqual(var__main_class, "Priest")) {
 				var__main_charthaco = var__main_thaco[1, (int)(var__main_level == "" ? 0 : double.Parse(var__main_level, cul))] ?? "";
 			}
 			if (LCompareEqual(var__main_class, "Druid")) {

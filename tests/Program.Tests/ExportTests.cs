@@ -105,7 +105,7 @@ namespace Program.Tests
 				sheet = Export(run);
 				Assert.Contains("<tr><td>.</td></tr>", sheet);
 				Assert.Contains("<font color=Red>Short Bow</font>", sheet);
-				foreach (var thac0 in new[] { Tuple.Create("Fighter", "16000", "16"), Tuple.Create("Sorcerer", "20000", "19"), Tuple.Create("Thief", "10000", "18"), Tuple.Create("Druid", "13000", "18"), Tuple.Create("Battlemage", "20000", "18") })
+				foreach (var thac0 in new[] { Tuple.Create("Fighter", "16000", "16"), Tuple.Create("Sorcerer", "20000", "19"), Tuple.Create("Thief", "10000", "18"), Tuple.Create("Priest", "20000", "18"), Tuple.Create("Druid", "13000", "18"), Tuple.Create("Battlemage", "20000", "18") })
 				{
 					run.SelectText("comboclass", thac0.Item1);
 				run.Xp(thac0.Item2);

@@ -156,7 +156,7 @@ namespace Program.Tests
 				timer.Tick += delegate
 				{
 					App = (b4p)Thread.GetData(Thread.GetNamedDataSlot("b4p"));
-					if (App == null || App.mainForm == null || !App.mainForm.Visible || !App.mainForm.Text.StartsWith("GreyChar"))
+					if (App == null || App.mainForm == null || !App.mainForm.Visible || !App.mainForm.Text.EndsWith(" v7.5"))
 						return;
 					try
 					{

@@ -26,7 +26,7 @@ namespace Program.Tests
 				run.Scores(18, 15, 15, 16, 16, 16, 15);
 				string results = run.Text("statresults");
 				Assert.StartsWith("+1 to hit, +2 damage, +1 missile, -2 AC, +2 HP, SysShk: 85% ResSrv: 90% fight for 17 rounds, +1 Init,  Classes: ", results);
-				Assert.EndsWith("Archer, Assassin, Barbarian, Druid, Fighter, Paladin, Cleric, Ranger, Rider, Sorcerer, Sword Cultist, Thief, ", results);
+				Assert.EndsWith("Archer, Assassin, Barbarian, Druid, Fighter, Paladin, Priest, Ranger, Rider, Sorcerer, Sword Cultist, Thief, ", results);
 				Assert.Equal("Level: 1 next at: 2,000", run.Text("labellevel"));
 				Assert.Equal("Dex Bonus: -2", run.Text("labeldexbonus"));
 				Assert.Equal("Locations: 2/8/6/2/3", run.Text("labellochits"));

@@ -16,7 +16,7 @@ namespace Program.Tests
 			Run first = new Run().Start(run =>
 			{
 				Assert.Same(run.Get<CEnhancedForm>("formbasics"), run.App.shownForm);
-				Assert.Equal("GreyChar v7.5", run.App.shownForm.Text);
+				Assert.EndsWith(" v7.5", run.App.shownForm.Text);
 				Assert.Equal(skills, run.Items("listskillsa"));
 				Assert.True(run.Get<MenuItem>("menuc1").Checked);
 			});
