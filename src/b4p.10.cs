@@ -179,6 +179,10 @@ namespace Dbasic {
                 return retval;
             }
             catch(Exception e) {
+                if (this.htStreams.Contains("_main_c2")) {
+                    ((IStream) this.htStreams["_main_c2"]).Close();
+                    this.htStreams.Remove("_main_c2");
+                }
                 ShowError(e, "_main_loadspellbook");
             }
             return "";

@@ -48,8 +48,8 @@ try
 {
 Cursor.Current = (bool)("true".ToLower()=="true"||"true".ToLower()=="t")?Cursors.WaitCursor:Cursors.Default;
 // IndexOf returns -1 when "Vampyre" is absent, so any race text containing it gets the skills
-// below. The race is read here, before it is refreshed from the text box further down, so this
-// check uses the value from the previous call.
+// below. The race is taken from the text box first, so this check follows the current entry.
+var__main_race = __main_textboxrace.Text;
 var_a = (var__main_race.IndexOf("Vampyre",0)).ToString(cul);
 if ((var_a==""?0d:Double.Parse(var_a,cul))>-1d)
 {

@@ -26,8 +26,8 @@ namespace Dbasic
 			try
 			{
 				// Shows the wait cursor and disables the screens and files menus for the duration
-				// of the save; both are restored only at the end of the try block, so after an
-				// exception they stay as set here.
+				// of the save; both are restored at the end of the try block, or by the catch and
+				// ShowError after an exception.
 				System.Windows.Forms.Cursor.Current = "true".ToLower() == "true" ?System.Windows.Forms.Cursors.WaitCursor : System.Windows.Forms.Cursors.Default;
 				__main_menuscreens.Enabled = "false".ToLower() == "true" ;
 				__main_menufiles.Enabled = "false".ToLower() == "true" ;
@@ -382,14 +382,20 @@ namespace Dbasic
 					i = ((count6 = count6 + 1)).ToString(Dbasic.b4p.cul);
 				}
 				if (htStreams.Contains("_main_c1")) {((IStream) htStreams["_main_c1"]).Close(); htStreams.Remove("_main_c1"); GC.Collect();}
-				// Restores the default cursor and re-enables both menus; this runs only if every
-				// write above succeeded.
+				// Restores the default cursor and re-enables both menus.
 				System.Windows.Forms.Cursor.Current = "false".ToLower() == "true" ?System.Windows.Forms.Cursors.WaitCursor : System.Windows.Forms.Cursors.Default;
 				__main_menuscreens.Enabled = "true".ToLower() == "true" ;
 				__main_menufiles.Enabled = "true".ToLower() == "true" ;
 				ret_ = "";
 			}
-			catch(Exception exc) { ShowError(exc, "_main_buttonsave_click"); ret_ = ""; }
+			catch(Exception exc)
+			{
+				if (htStreams.Contains("_main_q1")) {((IStream) htStreams["_main_q1"]).Close(); htStreams.Remove("_main_q1");}
+				if (htStreams.Contains("_main_c1")) {((IStream) htStreams["_main_c1"]).Close(); htStreams.Remove("_main_c1");}
+				__main_menuscreens.Enabled = "true".ToLower() == "true" ;
+				__main_menufiles.Enabled = "true".ToLower() == "true" ;
+				ShowError(exc, "_main_buttonsave_click"); ret_ = "";
+			}
 			return ret_;
 		}
 	}

@@ -551,8 +551,17 @@ namespace Dbasic
 
 			catch (Exception ex)
 			{
-				// Any read or parse failure above ends up here. The handler reports the error and
-				// returns an empty string, as the success path does.
+				// Any read or parse failure above ends up here. The open file is closed and the
+				// menus are re-enabled before the error is reported; an empty string is returned,
+				// as the success path does.
+				if (htStreams.Contains("_main_c1"))
+				{
+					((IStream) (htStreams["_main_c1"])).Close();
+					htStreams.Remove("_main_c1");
+				}
+
+				__main_menuscreens.Enabled = System.Convert.ToBoolean("true".ToLower(cul));
+				__main_menufiles.Enabled = System.Convert.ToBoolean("true".ToLower(cul));
 				ShowError(ex, "_main_buttonload_click");
 				return "";
 			}

@@ -398,6 +398,10 @@ return "";
 }
 catch (Exception ex)
 {
+if (htStreams.Contains("_main_d1")) {
+((IStream)htStreams["_main_d1"]).Close();
+htStreams.Remove("_main_d1");
+}
 ShowError(ex, "_main_dispspellslevel");
 return "";
 }

@@ -756,6 +756,12 @@ namespace Dbasic
 				return functionReturnValue;
 			}
 			catch (Exception __ex){
+				foreach (string var__main_key in new string[] {"_main_sp1", "_main_sl1"}) {
+					if (htStreams.Contains(var__main_key)) {
+						((IStream) htStreams[var__main_key]).Close();
+						htStreams.Remove(var__main_key);
+					}
+				}
 				ShowError(__ex, "_main_menuexpspell_click");
 			}
 			return functionReturnValue;

@@ -242,13 +242,20 @@ namespace Dbasic
 
                             // A "***" slot adds one attack for every 4 levels past the level that
                             // slot unlocks, which is its index minus 4. For example, slot 9 at
-                            // level 13 gives g = 5 and floor(8/4) = 2 extra. If e already holds a
-                            // fraction such as "5/4", the parse throws and the catch takes over.
+                            // level 13 gives g = 5 and floor(8/4) = 2 extra. A fraction such as
+                            // "5/4" keeps its rounds, so 2 extra make it "13/4".
                             if (((y = var__main_weapontable[Convert.ToInt32(b == "" ? 0d : double.Parse(b, cul))]) == null ? "" : y).IndexOf("***", 0) > -1d)
                             {
                                 g = Convert.ToString((b == "" ? 0d : double.Parse(b, cul)) - 4d, cul);
                                 z = Convert.ToString(Math.Floor(((var__main_level == "" ? 0d : double.Parse(var__main_level, cul)) - (g == "" ? 0d : double.Parse(g, cul))) / 4d), cul);
-                                e = Convert.ToString((e == "" ? 0d : double.Parse(e, cul)) + (z == "" ? 0d : double.Parse(z, cul)), cul);
+                                if (e.IndexOf("/", 0) > -1d)
+                                {
+                                    e = Convert.ToString(double.Parse(e.Split('/')[0], cul) + (z == "" ? 0d : double.Parse(z, cul)) * double.Parse(e.Split('/')[1], cul), cul) + "/" + e.Split('/')[1];
+                                }
+                                else
+                                {
+                                    e = Convert.ToString((e == "" ? 0d : double.Parse(e, cul)) + (z == "" ? 0d : double.Parse(z, cul)), cul);
+                                }
                             }
                         }
 
@@ -696,7 +703,7 @@ namespace Dbasic
                         if (LCompareEqual(var__main_nonprof, "1"))
                         {
                             var__main_weapongrid[Convert.ToInt32(var__main_wgdex == "" ? 0d : double.Parse(var__main_wgdex, cul)), 6] = "NonProficient";
-                            bj = "NonProficient";
+                            bj = " NonProficient";
                         }
 
                         var__main_weapongrid[Convert.ToInt32(var__main_wgdex == "" ? 0d : double.Parse(var__main_wgdex, cul)), 6] = bj;

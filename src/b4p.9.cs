@@ -278,6 +278,14 @@ namespace Dbasic {
                 return "";
             }
             catch (System.Exception var___main_errormessage) {
+                // Every stream the export may hold is closed, so the next export can open its keys
+                // again.
+                foreach (string var__main_key in new string[] {@"_main_wsc0", @"_main_wsc1", @"_main_wsc2", @"_main_wsp3", @"_main_wsl1"}) {
+                    if ((htStreams.Contains(var__main_key))) {
+                        ((Dbasic.IStream)(htStreams[var__main_key])).Close();
+                        htStreams.Remove(var__main_key);
+                    }
+                }
                 ShowError(var___main_errormessage, "_main_menuexportspells_click");
                 return "";
             }
@@ -683,6 +691,10 @@ namespace Dbasic {
                 return "";
             }
             catch (System.Exception var___main_errormessage) {
+                if ((htStreams.Contains(@"_main_q1"))) {
+                    ((Dbasic.IStream)(htStreams["_main_q1"])).Close();
+                    htStreams.Remove(@"_main_q1");
+                }
                 ShowError(var___main_errormessage, "_main_testspells_click");
                 return "";
             }

@@ -68,6 +68,11 @@ return "";
 }
 catch (Exception ex)
 {
+if (htStreams.Contains("_main_tm1"))
+{
+((IStream)htStreams["_main_tm1"]).Close();
+htStreams.Remove("_main_tm1");
+}
 ShowError(ex, "_main_menurtf_click");
 return "";
 }

@@ -417,7 +417,6 @@ public partial class b4p {
 			// "@eof@" marks the end of the template. A template line containing exactly that text
 			// also ends the export early.
 			var__main_tline = ((System.IO.StreamReader)htStreams["_main_c2"]).ReadLine() ?? "@eof@";
-			((System.IO.StreamWriter)htStreams["_main_c1"]).WriteLine(var__main_tline);
 			// Each pass applies every placeholder to the current line, writes it, then reads the
 			// next line. Each placeholder can therefore appear on any line of the template.
 			while (!LCompareEqual(var__main_tline, "@eof@")) {
@@ -713,6 +712,18 @@ public partial class b4p {
 			MessageBox.Show(__main_textname.Text + " exported to HTM", "", MessageBoxButtons.OK, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1);
 			return "";
 			} catch (Exception ex) {
+				// Closes both streams and re-enables the menus, so a failed export does not block
+				// the next one.
+				if (htStreams.Contains("_main_c1")) {
+					((IStream)htStreams["_main_c1"]).Close();
+					htStreams.Remove("_main_c1");
+				}
+				if (htStreams.Contains("_main_c2")) {
+					((IStream)htStreams["_main_c2"]).Close();
+					htStreams.Remove("_main_c2");
+				}
+				__main_menuscreens.Enabled = bool.Parse("true".ToLower(cul));
+				__main_menufiles.Enabled = bool.Parse("true".ToLower(cul));
 				ShowError(ex, "_main_exportchar");
 				return "";
 			}

@@ -34,7 +34,7 @@ namespace Program.Tests
 				run.Equip(0, "Dagger", "");
 				run.AddSpell("Sorcerer1", "Sleep (So1)");
 				string[] sheet = Export(run).Split('\n').Select(l => l.TrimEnd('\r')).ToArray();
-				Assert.Equal("<html>", sheet[0]);
+				Assert.Equal(new[] { "<html>", "<head><title>Character sheet</title></head>" }, sheet.Take(2));
 				Assert.DoesNotMatch(new Regex(@"\|[A-Z0-9]+\|"), string.Join("\n", sheet));
 				foreach (string row in new[] { "Name</td><td>Mira<", "Class</td><td>Sorcerer<", "Str bonus</td><td>+1 to hit, +1 damage<", "Int bonus</td><td>+1 Init,  Scribe scroll: 80%, <", "Con bonus</td><td>+2 HP, SysShk: 85% ResSrv: 90% fight for 17 rounds<", "Dex bonus</td><td>-1 AC, <", "Level</td><td>1<", "Next level at</td><td>2,500<", "XP needed</td><td>2,500<", "Hit dice</td><td>d6<", "Hit points</td><td>20<", "Locations</td><td>Hd:3 Ch:16 Ab:12 Ar:4 Lg:5<", "Limbs</td><td>Use ARM or LEG<", "AC</td><td>10<", "THAC0</td><td>20<" })
 					Assert.Contains(row, string.Join("\n", sheet));
@@ -45,6 +45,29 @@ namespace Program.Tests
 				Assert.Contains("<p>[_][_][_]</p>", sheet);
 				Assert.Contains("<p>Spells: L1: 1+2</p>", sheet);
 			});
+
+			string list = Run.PathOf("Templates.gcd");
+			Run failed = new Run().Start(run =>
+			{
+				File.Move(list, list + ".away");
+				File.WriteAllLines(list, Enumerable.Repeat(File.ReadAllText(list + ".away").Trim(), 20));
+				try
+				{
+					run.Click("buttonrtf");
+				}
+				finally
+				{
+					File.Delete(list);
+					File.Move(list + ".away", list);
+				}
+				run.Get<TextBox>("textname").Text = "AC/DC";
+				run.Click("buttonrtf");
+				run.Click("buttonoktemplate");
+				Assert.True(run.MenusEnabled());
+				run.Get<TextBox>("textname").Text = "Mira";
+				Export(run);
+			});
+			Assert.Equal(2, failed.Errors().Count);
 		}
 
 		[Fact]
@@ -68,6 +91,16 @@ namespace Program.Tests
 				Assert.Equal(new[] { "Spell file for Blur (Il1) is missing or misnamed!", "Blankety Blank spellbook exported to HTM" }, said);
 				Assert.Equal(new[] { "<html><body>", "<h1>Spell Book - Blankety Blank</h1>", "<h3>Sleep</h3>", "Range: 30 yards<br>", "Duration: 5 rounds per level<br>", "Creatures in the area fall into a magical sleep.<br>", "</body></html>" }, File.ReadAllLines(Run.PathOf("characters/Blankety Blank-Spellbook.htm")));
 			});
+
+			Run failed = new Run().Start(run =>
+			{
+				Directory.Delete(Run.PathOf("characters"), true);
+				List<string> said = run.Said(() => run.Click("buttonexpspell"));
+				Directory.CreateDirectory(Run.PathOf("characters"));
+				Assert.StartsWith("An error occurred on sub _main_buttonsave_click.", said[0]);
+				Assert.True(run.MenusEnabled());
+			});
+			Assert.Equal(2, failed.Errors().Count);
 		}
 
 		[Fact]
@@ -84,6 +117,22 @@ namespace Program.Tests
 				Assert.Equal(19, Directory.GetFiles(Run.PathOf("SpellWeb")).Length);
 				Assert.Equal(new[] { "<h3>Tenser's Floating Disc</h3>", "Range: 20 yards<br>", "Duration: 3 turns + 1 turn per level<br>", "A floating disc carries up to 100 pounds per level.<br>" }, File.ReadAllLines(Run.PathOf("SpellWeb/Tenser s Floating Disc.htm")));
 			});
+
+			string away = Run.PathOf("Druid1.gcs");
+			Run failed = new Run().Start(run =>
+			{
+				File.Move(away, away + ".away");
+				try
+				{
+					run.Click("menuexportspells");
+				}
+				finally
+				{
+					File.Move(away + ".away", away);
+				}
+				Assert.Equal(new[] { "Complete spellbook exported to HTM" }, run.Said(() => run.Click("menuexportspells")));
+			});
+			Assert.Single(failed.Errors());
 		}
 
 		[Fact]

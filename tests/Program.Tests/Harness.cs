@@ -123,6 +123,11 @@ namespace Program.Tests
 			Click("buttoncalcxp");
 		}
 
+		public bool MenusEnabled()
+		{
+			return Get<MenuItem>("menuscreens").Enabled && Get<MenuItem>("menufiles").Enabled;
+		}
+
 		public List<string> Errors()
 		{
 			return Messages.Where(m => m.StartsWith("An error occurred")).ToList();

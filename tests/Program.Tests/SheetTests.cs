@@ -229,7 +229,6 @@ namespace Program.Tests
 				run.Click("menustats");
 				run.Get<TextBox>("textboxrace").Text = "Vampyre";
 				run.Click("buttoncalcxp");
-				run.Click("buttoncalcxp");
 				Assert.Equal("16", run.Text("combocha"));
 				Assert.Contains("Bat Form, 3/day", run.Items("listskillsh"));
 				Assert.DoesNotContain("Wraithform, 3/day, 1 turn/level", run.Items("listskillsh"));
@@ -237,6 +236,9 @@ namespace Program.Tests
 				run.Click("buttoncalcxp");
 				run.Click("buttoncalcxp");
 				Assert.Contains("Wraithform, 3/day, 1 turn/level", run.Items("listskillsh"));
+				run.Get<TextBox>("textboxrace").Text = "Human";
+				run.Select("combocha", 7);
+				Assert.Equal("10", run.Text("combocha"));
 			});
 		}
 	}

@@ -142,8 +142,15 @@ namespace Program.Tests
 			string[] lines = File.ReadAllLines(Run.PathOf("characters/char1.gcc"));
 			File.WriteAllLines(Run.PathOf("characters/char2.gcc"), lines.Take(13));
 			bool wentOn = false;
-			Run result = new Run().Start(run => run.Click("menuc2"), run => wentOn = true);
+			Run result = new Run().Start(run => run.Click("menuc2"), run =>
+			{
+				wentOn = true;
+				Assert.True(run.MenusEnabled());
+				run.Click("buttonc1");
+				Assert.Equal("Blankety Blank", run.Text("textname"));
+			});
 			Assert.True(wentOn);
+			Assert.Single(result.Errors());
 			Assert.StartsWith("An error occurred on sub _main_buttonload_click.", result.Errors()[0]);
 			Assert.EndsWith("Continue?", result.Errors()[0]);
 

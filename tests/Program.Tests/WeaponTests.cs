@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using Xunit;
@@ -62,6 +63,18 @@ namespace Program.Tests
 				run.Xp("4250000");
 				run.Click("menuwnew");
 				Assert.Equal("Att 7@+1 1d8+26 19-20 parries 7@176% LD 134% Stun 15+ Whirlwind 2/rd Decap 18+", Stats(run)[0]);
+				string bow = Run.PathOf("Weapons/Short Bow.gcw");
+				string[] lines = File.ReadAllLines(bow);
+				File.WriteAllLines(bow, lines.Select(l => l == "A3" || l == "A4" ? "-" : l));
+				try
+				{
+					run.Equip(3, "Short Bow", "");
+				}
+				finally
+				{
+					File.WriteAllLines(bow, lines);
+				}
+				Assert.StartsWith("Att 11/2@", Stats(run)[3]);
 			});
 		}
 
@@ -89,8 +102,8 @@ namespace Program.Tests
 					"Att 1@+1 1d10+2.5 20 parries 1@37%",
 					"Att 2@+2 1d6+1.5 20",
 					"Att 1@+3 1d8+5 19-20 parries 2@56%",
-					"Att 1@+-4 1d6+1+1 20 parries 1@56%NonProficient",
-					"Att 1@+-4 1d6+1 20NonProficient",
+					"Att 1@+-4 1d6+1+1 20 parries 1@56% NonProficient",
+					"Att 1@+-4 1d6+1 20 NonProficient",
 				}, Stats(run).Take(7));
 			});
 		}
