@@ -1,6 +1,4 @@
-using Dbasic.EnhancedControls;
 using System;
-using System.Data.OleDb;
 using System.Windows.Forms;
 
 namespace Dbasic

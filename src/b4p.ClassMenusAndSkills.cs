@@ -2,7 +2,6 @@ using System;
 using System.IO;
 
 using System.Windows.Forms;
-using Dbasic.EnhancedControls;
 
 namespace Dbasic {
   public partial class b4p { 

@@ -1,7 +1,6 @@
 using System.Drawing;
 using System.Reflection;
 using System.Windows.Forms;
-using Dbasic;
 using Dbasic.EnhancedControls;
 
 namespace Dbasic

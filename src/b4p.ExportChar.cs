@@ -1,13 +1,6 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Windows.Forms;
-using System.Text;
-using System.Data.OleDb;
-using System.Data.SqlClient;
-using System.Resources;
-using Dbasic.EnhancedControls;
-using Dbasic;
 namespace Dbasic {
 public partial class b4p {
 	/// <summary>

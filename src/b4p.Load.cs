@@ -1,21 +1,7 @@
-using Dbasic.EnhancedControls;
-
 using System;
-using System.IO;
-using System.Data.Common;
-using System.Data.OleDb;
-using System.Data.SqlClient;
 using System.Drawing;
-using System.Drawing.Drawing2D;
-using System.Net.Mail;
-using System.Net.Mime;
-using System.Net.Sockets;
-using System.Runtime.CompilerServices;
-using System.Security.Cryptography.X509Certificates;
 using System.Text;
 using System.Windows.Forms;
-using System.Xml.XPath;
-using System.Xml.Xsl;
 
 namespace Dbasic
 

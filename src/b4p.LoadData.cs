@@ -1,11 +1,6 @@
 using System;
-using System.Collections.Generic;
-using System.Windows.Forms;
 using System.IO;
 using System.Text;
-using System.Diagnostics.CodeAnalysis;
-using System.Security.Cryptography;
-using Dbasic.EnhancedControls;
 
 namespace Dbasic {
 	public partial class b4p {

@@ -1,6 +1,4 @@
 using System;
-using System.Windows.Forms;
-using Dbasic;
 
 namespace Dbasic {
 	public partial class b4p {

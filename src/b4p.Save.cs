@@ -1,9 +1,6 @@
 using System;
 using System.Text;
 using System.IO;
-using System.Windows.Forms;
-using Dbasic.EnhancedControls;
-using System.Media;
 namespace Dbasic
 {
 	public partial class b4p

@@ -1,16 +1,7 @@
 using System;
 using System.Collections;
-using System.Text;
-using System.Data.SqlClient;
-using System.Data.OleDb;
 using System.Windows.Forms;
 using System.IO;
-using System.IO.Ports;
-using System.Net.Sockets;
-
-
-using Dbasic;
-using Dbasic.EnhancedControls;
 
 namespace Dbasic {
     public partial class b4p {

@@ -1,8 +1,5 @@
 using System;
-using System.Collections.Generic;
 using System.Windows.Forms;
-using Dbasic;
-using Dbasic.EnhancedControls;
 using System.IO;
 namespace Dbasic
 {

@@ -3,8 +3,6 @@ using System.Collections;
 using System.Windows.Forms;
 using System.Drawing;
 using System.Threading;
-using System.Text;
-using Dbasic;
 using Dbasic.EnhancedControls;
 
 namespace Dbasic
