@@ -44,7 +44,7 @@ string var_ao;
 
 try
 {
-Cursor.Current = (bool)("true".ToLower()=="true"||"true".ToLower()=="t")?Cursors.WaitCursor:Cursors.Default;
+Cursor.Current = Cursors.WaitCursor;
 // IndexOf returns -1 when "Vampyre" is absent, so any race text containing it gets the skills
 // below. The race is taken from the text box first, so this check follows the current entry.
 var__main_race = __main_textboxrace.Text;
@@ -280,7 +280,7 @@ if ((var__main_dexterity==""?0d:Double.Parse(var__main_dexterity,cul))>=15d)
 {
 __main_statresults.Text = __main_statresults.Text+"Thief, ";
 }
-Cursor.Current = (bool)("false".ToLower()=="true"||"false".ToLower()=="t")?Cursors.WaitCursor:Cursors.Default;
+Cursor.Current = Cursors.Default;
 return var_ao="";
 }
 catch(Exception exc)

@@ -203,14 +203,14 @@ namespace Dbasic
             try
             {
                 __main_buttonsave_click();
-                __main_menuc1.Checked = bool.Parse("false".ToLower(cul));
-                __main_menuc2.Checked = bool.Parse("false".ToLower(cul));
-                __main_menuc3.Checked = bool.Parse("false".ToLower(cul));
-                __main_menuc4.Checked = bool.Parse("true".ToLower(cul));
-                __main_menuc5.Checked = bool.Parse("false".ToLower(cul));
-                __main_menuc6.Checked = bool.Parse("false".ToLower(cul));
-                __main_menuc7.Checked = bool.Parse("false".ToLower(cul));
-                __main_menuc8.Checked = bool.Parse("false".ToLower(cul));
+                __main_menuc1.Checked = false;
+                __main_menuc2.Checked = false;
+                __main_menuc3.Checked = false;
+                __main_menuc4.Checked = true;
+                __main_menuc5.Checked = false;
+                __main_menuc6.Checked = false;
+                __main_menuc7.Checked = false;
+                __main_menuc8.Checked = false;
 				__main_buttonload_click();
 
                 return "";

@@ -28,9 +28,9 @@ public partial class b4p {
 		double loop9, loop10, loop11, loop12, loop13, loop14, loop15, loop16, loop17, loop18, loop19, loop20, loop21, loop22, loop23, loop24, loop25, loop26, loop27, loop28, loop29, loop30, loop31, loop32, loop33, loop34, loop35, loop36, loop37, loop38, loop39, loop40, loop41, loop42, loop43, loop44, loop45, loop46, loop47, loop48, loop49, loop50, loop51, loop52, loop53, loop54, loop55, loop56, loop99, loop100;
 
 		try {
-			Cursor.Current = bool.Parse("true".ToLower(cul)) ? Cursors.WaitCursor : Cursors.Default;
-			__main_menuscreens.Enabled = bool.Parse("false".ToLower(cul));
-			__main_menufiles.Enabled = bool.Parse("false".ToLower(cul));
+			Cursor.Current = Cursors.WaitCursor;
+			__main_menuscreens.Enabled = false;
+			__main_menufiles.Enabled = false;
 			tname = __main_textname.Text + ".htm";
 			// Refreshes the weapon grid, recalculates and saves before any of the arrays below are
 			// read. The export uses those refreshed values.
@@ -699,9 +699,9 @@ public partial class b4p {
 				System.GC.Collect();
 			}
 			// Restores the cursor and re-enables the menus that were disabled at the start.
-			Cursor.Current = bool.Parse("false".ToLower(cul)) ? Cursors.WaitCursor : Cursors.Default;
-			__main_menuscreens.Enabled = bool.Parse("true".ToLower(cul));
-			__main_menufiles.Enabled = bool.Parse("true".ToLower(cul));
+			Cursor.Current = Cursors.Default;
+			__main_menuscreens.Enabled = true;
+			__main_menufiles.Enabled = true;
 			MessageBox.Show(__main_textname.Text + " exported to HTM", "", MessageBoxButtons.OK, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1);
 			return "";
 			} catch (Exception ex) {
@@ -715,8 +715,8 @@ public partial class b4p {
 					((IStream)htStreams["_main_c2"]).Close();
 					htStreams.Remove("_main_c2");
 				}
-				__main_menuscreens.Enabled = bool.Parse("true".ToLower(cul));
-				__main_menufiles.Enabled = bool.Parse("true".ToLower(cul));
+				__main_menuscreens.Enabled = true;
+				__main_menufiles.Enabled = true;
 				ShowError(ex, "_main_exportchar");
 				return "";
 			}

@@ -25,97 +25,97 @@ namespace Dbasic
 			double colIndex;
 			try
 			{
-				Cursor.Current = System.Convert.ToBoolean("true".ToLower(cul)) ? Cursors.WaitCursor : Cursors.Default;
-				__main_menuscreens.Enabled = System.Convert.ToBoolean("false".ToLower(cul));
-				__main_menufiles.Enabled = System.Convert.ToBoolean("false".ToLower(cul));
+				Cursor.Current = Cursors.WaitCursor;
+				__main_menuscreens.Enabled = false;
+				__main_menufiles.Enabled = false;
 				// The slot checks are independent ifs, so if several slots are checked, the last
 				// one wins. If none is checked, fileName stays empty and the existence test below
 				// fails, which yields the blank character.
-				if ((__main_menuc1.Checked.ToString(cul).ToLower(cul) == "true"))
+				if (__main_menuc1.Checked)
 				{
 					fileName = "characters\\char1.gcc";
 				}
 
-				if ((__main_menuc2.Checked.ToString(cul).ToLower(cul) == "true"))
+				if (__main_menuc2.Checked)
 				{
 					fileName = "characters\\char2.gcc";
 				}
 
-				if ((__main_menuc3.Checked.ToString(cul).ToLower(cul) == "true"))
+				if (__main_menuc3.Checked)
 				{
 					fileName = "characters\\char3.gcc";
 				}
 
-				if ((__main_menuc4.Checked.ToString(cul).ToLower(cul) == "true"))
+				if (__main_menuc4.Checked)
 				{
 					fileName = "characters\\char4.gcc";
 				}
 
-				if ((__main_menuc5.Checked.ToString(cul).ToLower(cul) == "true"))
+				if (__main_menuc5.Checked)
 				{
 					fileName = "characters\\char5.gcc";
 				}
 
-				if ((__main_menuc6.Checked.ToString(cul).ToLower(cul) == "true"))
+				if (__main_menuc6.Checked)
 				{
 					fileName = "characters\\char6.gcc";
 				}
 
-				if ((__main_menuc7.Checked.ToString(cul).ToLower(cul) == "true"))
+				if (__main_menuc7.Checked)
 				{
 					fileName = "characters\\char7.gcc";
 				}
 
-				if ((__main_menuc8.Checked.ToString(cul).ToLower(cul) == "true"))
+				if (__main_menuc8.Checked)
 				{
 					fileName = "characters\\char8.gcc";
 				}
 
 				// Each slot has its own background tint. These checks must stay paired with the
 				// file-name checks above so the colour matches the loaded slot.
-				if ((__main_menuc1.Checked.ToString(cul).ToLower(cul) == "true"))
+				if (__main_menuc1.Checked)
 				{
 					__main_formbasics.BackColor = Color.FromArgb(-3750970);
 				}
 
-				if ((__main_menuc2.Checked.ToString(cul).ToLower(cul) == "true"))
+				if (__main_menuc2.Checked)
 				{
 					__main_formbasics.BackColor = Color.FromArgb(-16711681);
 				}
 
-				if ((__main_menuc3.Checked.ToString(cul).ToLower(cul) == "true"))
+				if (__main_menuc3.Checked)
 				{
 					__main_formbasics.BackColor = Color.FromArgb(-256);
 				}
 
-				if ((__main_menuc4.Checked.ToString(cul).ToLower(cul) == "true"))
+				if (__main_menuc4.Checked)
 				{
 					__main_formbasics.BackColor = Color.FromArgb(-526370);
 				}
 
-				if ((__main_menuc5.Checked.ToString(cul).ToLower(cul) == "true"))
+				if (__main_menuc5.Checked)
 				{
 					__main_formbasics.BackColor = Color.FromArgb(-65536);
 				}
 
-				if ((__main_menuc6.Checked.ToString(cul).ToLower(cul) == "true"))
+				if (__main_menuc6.Checked)
 				{
 					__main_formbasics.BackColor = Color.FromArgb(-16743936);
 				}
 
-				if ((__main_menuc7.Checked.ToString(cul).ToLower(cul) == "true"))
+				if (__main_menuc7.Checked)
 				{
 					__main_formbasics.BackColor = Color.FromArgb(-16776961);
 				}
 
-				if ((__main_menuc8.Checked.ToString(cul).ToLower(cul) == "true"))
+				if (__main_menuc8.Checked)
 				{
 					__main_formbasics.BackColor = Color.FromArgb(-23040);
 				}
 
 				// Only the main file's existence decides between loading and resetting. The desc,
 				// equip, items and skills files are then opened without their own check.
-				if ((System.IO.File.Exists(System.IO.Path.Combine(b4pdir, fileName)).ToString(cul).ToLower(cul) == "true"))
+				if (System.IO.File.Exists(System.IO.Path.Combine(b4pdir, fileName)))
 				{
 					// htStreams is keyed by name, and each file below reuses "_main_c1". The entry
 					// must be closed and removed before the next Add, because adding a key that is
@@ -232,42 +232,42 @@ namespace Dbasic
 					// Recalculates from the values just loaded, before the remaining text files
 					// replace the other fields.
 					__main_calculatechar();
-					if ((__main_menuc1.Checked.ToString(cul).ToLower(cul) == "true"))
+					if (__main_menuc1.Checked)
 					{
 						fileName = "characters\\char1 desc.gcc";
 					}
 
-					if ((__main_menuc2.Checked.ToString(cul).ToLower(cul) == "true"))
+					if (__main_menuc2.Checked)
 					{
 						fileName = "characters\\char2 desc.gcc";
 					}
 
-					if ((__main_menuc3.Checked.ToString(cul).ToLower(cul) == "true"))
+					if (__main_menuc3.Checked)
 					{
 						fileName = "characters\\char3 desc.gcc";
 					}
 
-					if ((__main_menuc4.Checked.ToString(cul).ToLower(cul) == "true"))
+					if (__main_menuc4.Checked)
 					{
 						fileName = "characters\\char4 desc.gcc";
 					}
 
-					if ((__main_menuc5.Checked.ToString(cul).ToLower(cul) == "true"))
+					if (__main_menuc5.Checked)
 					{
 						fileName = "characters\\char5 desc.gcc";
 					}
 
-					if ((__main_menuc6.Checked.ToString(cul).ToLower(cul) == "true"))
+					if (__main_menuc6.Checked)
 					{
 						fileName = "characters\\char6 desc.gcc";
 					}
 
-					if ((__main_menuc7.Checked.ToString(cul).ToLower(cul) == "true"))
+					if (__main_menuc7.Checked)
 					{
 						fileName = "characters\\char7 desc.gcc";
 					}
 
-					if ((__main_menuc8.Checked.ToString(cul).ToLower(cul) == "true"))
+					if (__main_menuc8.Checked)
 					{
 						fileName = "characters\\char8 desc.gcc";
 					}
@@ -283,42 +283,42 @@ namespace Dbasic
 						System.GC.Collect();
 					}
 
-					if ((__main_menuc1.Checked.ToString(cul).ToLower(cul) == "true"))
+					if (__main_menuc1.Checked)
 					{
 						fileName = "characters\\char1 equip.gcc";
 					}
 
-					if ((__main_menuc2.Checked.ToString(cul).ToLower(cul) == "true"))
+					if (__main_menuc2.Checked)
 					{
 						fileName = "characters\\char2 equip.gcc";
 					}
 
-					if ((__main_menuc3.Checked.ToString(cul).ToLower(cul) == "true"))
+					if (__main_menuc3.Checked)
 					{
 						fileName = "characters\\char3 equip.gcc";
 					}
 
-					if ((__main_menuc4.Checked.ToString(cul).ToLower(cul) == "true"))
+					if (__main_menuc4.Checked)
 					{
 						fileName = "characters\\char4 equip.gcc";
 					}
 
-					if ((__main_menuc5.Checked.ToString(cul).ToLower(cul) == "true"))
+					if (__main_menuc5.Checked)
 					{
 						fileName = "characters\\char5 equip.gcc";
 					}
 
-					if ((__main_menuc6.Checked.ToString(cul).ToLower(cul) == "true"))
+					if (__main_menuc6.Checked)
 					{
 						fileName = "characters\\char6 equip.gcc";
 					}
 
-					if ((__main_menuc7.Checked.ToString(cul).ToLower(cul) == "true"))
+					if (__main_menuc7.Checked)
 					{
 						fileName = "characters\\char7 equip.gcc";
 					}
 
-					if ((__main_menuc8.Checked.ToString(cul).ToLower(cul) == "true"))
+					if (__main_menuc8.Checked)
 					{
 						fileName = "characters\\char8 equip.gcc";
 					}
@@ -332,42 +332,42 @@ namespace Dbasic
 						System.GC.Collect();
 					}
 
-					if ((__main_menuc1.Checked.ToString(cul).ToLower(cul) == "true"))
+					if (__main_menuc1.Checked)
 					{
 						fileName = "characters\\char1 items.gcc";
 					}
 
-					if ((__main_menuc2.Checked.ToString(cul).ToLower(cul) == "true"))
+					if (__main_menuc2.Checked)
 					{
 						fileName = "characters\\char2 items.gcc";
 					}
 
-					if ((__main_menuc3.Checked.ToString(cul).ToLower(cul) == "true"))
+					if (__main_menuc3.Checked)
 					{
 						fileName = "characters\\char3 items.gcc";
 					}
 
-					if ((__main_menuc4.Checked.ToString(cul).ToLower(cul) == "true"))
+					if (__main_menuc4.Checked)
 					{
 						fileName = "characters\\char4 items.gcc";
 					}
 
-					if ((__main_menuc5.Checked.ToString(cul).ToLower(cul) == "true"))
+					if (__main_menuc5.Checked)
 					{
 						fileName = "characters\\char5 items.gcc";
 					}
 
-					if ((__main_menuc6.Checked.ToString(cul).ToLower(cul) == "true"))
+					if (__main_menuc6.Checked)
 					{
 						fileName = "characters\\char6 items.gcc";
 					}
 
-					if ((__main_menuc7.Checked.ToString(cul).ToLower(cul) == "true"))
+					if (__main_menuc7.Checked)
 					{
 						fileName = "characters\\char7 items.gcc";
 					}
 
-					if ((__main_menuc8.Checked.ToString(cul).ToLower(cul) == "true"))
+					if (__main_menuc8.Checked)
 					{
 						fileName = "characters\\char8 items.gcc";
 					}
@@ -384,42 +384,42 @@ namespace Dbasic
 					// line is reset so the loop condition below is not already "@eof@" from an
 					// earlier read, which would skip the whole list.
 					line = "";
-					if ((__main_menuc1.Checked.ToString(cul).ToLower(cul) == "true"))
+					if (__main_menuc1.Checked)
 					{
 						fileName = "characters\\char1 skills.gcc";
 					}
 
-					if ((__main_menuc2.Checked.ToString(cul).ToLower(cul) == "true"))
+					if (__main_menuc2.Checked)
 					{
 						fileName = "characters\\char2 skills.gcc";
 					}
 
-					if ((__main_menuc3.Checked.ToString(cul).ToLower(cul) == "true"))
+					if (__main_menuc3.Checked)
 					{
 						fileName = "characters\\char3 skills.gcc";
 					}
 
-					if ((__main_menuc4.Checked.ToString(cul).ToLower(cul) == "true"))
+					if (__main_menuc4.Checked)
 					{
 						fileName = "characters\\char4 skills.gcc";
 					}
 
-					if ((__main_menuc5.Checked.ToString(cul).ToLower(cul) == "true"))
+					if (__main_menuc5.Checked)
 					{
 						fileName = "characters\\char5 skills.gcc";
 					}
 
-					if ((__main_menuc6.Checked.ToString(cul).ToLower(cul) == "true"))
+					if (__main_menuc6.Checked)
 					{
 						fileName = "characters\\char6 skills.gcc";
 					}
 
-					if ((__main_menuc7.Checked.ToString(cul).ToLower(cul) == "true"))
+					if (__main_menuc7.Checked)
 					{
 						fileName = "characters\\char7 skills.gcc";
 					}
 
-					if ((__main_menuc8.Checked.ToString(cul).ToLower(cul) == "true"))
+					if (__main_menuc8.Checked)
 					{
 						fileName = "characters\\char8 skills.gcc";
 					}
@@ -448,49 +448,49 @@ namespace Dbasic
 					}
 
 					line = "";
-					if ((__main_menuc1.Checked.ToString(cul).ToLower(cul) == "true"))
+					if (__main_menuc1.Checked)
 					{
 						fileName = "characters\\char1 spells.gcc";
 					}
 
-					if ((__main_menuc2.Checked.ToString(cul).ToLower(cul) == "true"))
+					if (__main_menuc2.Checked)
 					{
 						fileName = "characters\\char2 spells.gcc";
 					}
 
-					if ((__main_menuc3.Checked.ToString(cul).ToLower(cul) == "true"))
+					if (__main_menuc3.Checked)
 					{
 						fileName = "characters\\char3 spells.gcc";
 					}
 
-					if ((__main_menuc4.Checked.ToString(cul).ToLower(cul) == "true"))
+					if (__main_menuc4.Checked)
 					{
 						fileName = "characters\\char4 spells.gcc";
 					}
 
-					if ((__main_menuc5.Checked.ToString(cul).ToLower(cul) == "true"))
+					if (__main_menuc5.Checked)
 					{
 						fileName = "characters\\char5 spells.gcc";
 					}
 
-					if ((__main_menuc6.Checked.ToString(cul).ToLower(cul) == "true"))
+					if (__main_menuc6.Checked)
 					{
 						fileName = "characters\\char6 spells.gcc";
 					}
 
-					if ((__main_menuc7.Checked.ToString(cul).ToLower(cul) == "true"))
+					if (__main_menuc7.Checked)
 					{
 						fileName = "characters\\char7 spells.gcc";
 					}
 
-					if ((__main_menuc8.Checked.ToString(cul).ToLower(cul) == "true"))
+					if (__main_menuc8.Checked)
 					{
 						fileName = "characters\\char8 spells.gcc";
 					}
 
 					// The spells file is optional. If it is absent, the spell list is left
 					// untouched rather than cleared.
-					if ((System.IO.File.Exists(System.IO.Path.Combine(b4pdir, fileName)).ToString(cul).ToLower(cul) != "false"))
+					if (System.IO.File.Exists(System.IO.Path.Combine(b4pdir, fileName)))
 					{
 						htStreams.Add("_main_c1", new CStreamReader(System.IO.Path.Combine(b4pdir, fileName), Encoding.UTF8));
 						__main_listboxspellsh.Items.Clear();
@@ -526,11 +526,11 @@ namespace Dbasic
 				// what the form now shows.
 				__main_calculatechar();
 				__main_status("hide");
-				Cursor.Current = System.Convert.ToBoolean("false".ToLower(cul)) ? Cursors.WaitCursor : Cursors.Default;
+				Cursor.Current = Cursors.Default;
 				// The screens and files menus were disabled at the start so that no other action
 				// runs during the load. They are re-enabled here.
-				__main_menuscreens.Enabled = System.Convert.ToBoolean("true".ToLower(cul));
-				__main_menufiles.Enabled = System.Convert.ToBoolean("true".ToLower(cul));
+				__main_menuscreens.Enabled = true;
+				__main_menufiles.Enabled = true;
 				
 				return "";
 			}
@@ -546,8 +546,8 @@ namespace Dbasic
 					htStreams.Remove("_main_c1");
 				}
 
-				__main_menuscreens.Enabled = System.Convert.ToBoolean("true".ToLower(cul));
-				__main_menufiles.Enabled = System.Convert.ToBoolean("true".ToLower(cul));
+				__main_menuscreens.Enabled = true;
+				__main_menufiles.Enabled = true;
 				ShowError(ex, "_main_buttonload_click");
 				return "";
 			}

@@ -120,10 +120,9 @@ namespace Dbasic {
                 // The cell at row 0, column 0 holds the number of passes, written as text with the
                 // cul culture, so other code can find the count without scanning the table.
                 var__main_skills[0, 0] = ctr1.ToString(cul);
-                // Comparing the lower-cased text of the bool with "true" gives the same result as
-                // testing File.Exists directly. When a character file is missing, its menu entry
-                // and button keep the text they already had.
-                if (File.Exists(Path.Combine(b4pdir, "characters\\char1.gcc")).ToString(cul).ToLower(cul) == "true") {
+                // When a character file is missing, its menu entry and button keep the text they
+                // already had.
+                if (File.Exists(Path.Combine(b4pdir, "characters\\char1.gcc"))) {
                     htStreams.Add("_main_c1", new CStreamReader(Path.Combine(b4pdir, "characters\\char1.gcc"), Encoding.UTF8));
                     // Only the first line of a character file is read, and it is used as the
                     // character's name. An empty file shows "@eof@" as the name.
@@ -138,7 +137,7 @@ namespace Dbasic {
                     __main_menuc1.Text = sVar17;
                     __main_buttonc1.Text = sVar17;
                 }
-                if (File.Exists(Path.Combine(b4pdir, "characters\\char2.gcc")).ToString(cul).ToLower(cul) == "true") {
+                if (File.Exists(Path.Combine(b4pdir, "characters\\char2.gcc"))) {
                     htStreams.Add("_main_c1", new CStreamReader(Path.Combine(b4pdir, "characters\\char2.gcc"), Encoding.UTF8));
                     string sVar18 = ((StreamReader)htStreams["_main_c1"]).ReadLine();
                     string sVar19 = sVar18 == null ? "@eof@" : sVar18;
@@ -150,7 +149,7 @@ namespace Dbasic {
                     __main_menuc2.Text = sVar19;
                     __main_buttonc2.Text = sVar19;
                 }
-                if (File.Exists(Path.Combine(b4pdir, "characters\\char3.gcc")).ToString(cul).ToLower(cul) == "true") {
+                if (File.Exists(Path.Combine(b4pdir, "characters\\char3.gcc"))) {
                     htStreams.Add("_main_c1", new CStreamReader(Path.Combine(b4pdir, "characters\\char3.gcc"), Encoding.UTF8));
                     string sVar20 = ((StreamReader)htStreams["_main_c1"]).ReadLine();
                     string sVar21 = sVar20 == null ? "@eof@" : sVar20;
@@ -162,7 +161,7 @@ namespace Dbasic {
                     __main_menuc3.Text = sVar21;
                     __main_buttonc3.Text = sVar21;
                 }
-                if (File.Exists(Path.Combine(b4pdir, "characters\\char4.gcc")).ToString(cul).ToLower(cul) == "true") {
+                if (File.Exists(Path.Combine(b4pdir, "characters\\char4.gcc"))) {
                     htStreams.Add("_main_c1", new CStreamReader(Path.Combine(b4pdir, "characters\\char4.gcc"), Encoding.UTF8));
                     string sVar22 = ((StreamReader)htStreams["_main_c1"]).ReadLine();
                     string sVar23 = sVar22 == null ? "@eof@" : sVar22;
@@ -174,7 +173,7 @@ namespace Dbasic {
                     __main_menuc4.Text = sVar23;
                     __main_buttonc4.Text = sVar23;
                 }
-                if (File.Exists(Path.Combine(b4pdir, "characters\\char5.gcc")).ToString(cul).ToLower(cul) == "true") {
+                if (File.Exists(Path.Combine(b4pdir, "characters\\char5.gcc"))) {
                     htStreams.Add("_main_c1", new CStreamReader(Path.Combine(b4pdir, "characters\\char5.gcc"), Encoding.UTF8));
                     string sVar24 = ((StreamReader)htStreams["_main_c1"]).ReadLine();
                     string sVar25 = sVar24 == null ? "@eof@" : sVar24;
@@ -186,7 +185,7 @@ namespace Dbasic {
                     __main_menuc5.Text = sVar25;
                     __main_buttonc5.Text = sVar25;
                 }
-                if (File.Exists(Path.Combine(b4pdir, "characters\\char6.gcc")).ToString(cul).ToLower(cul) == "true") {
+                if (File.Exists(Path.Combine(b4pdir, "characters\\char6.gcc"))) {
                     htStreams.Add("_main_c1", new CStreamReader(Path.Combine(b4pdir, "characters\\char6.gcc"), Encoding.UTF8));
                     string sVar26 = ((StreamReader)htStreams["_main_c1"]).ReadLine();
                     string sVar27 = sVar26 == null ? "@eof@" : sVar26;
@@ -198,7 +197,7 @@ namespace Dbasic {
                     __main_menuc6.Text = sVar27;
                     __main_buttonc6.Text = sVar27;
                 }
-                if (File.Exists(Path.Combine(b4pdir, "characters\\char7.gcc")).ToString(cul).ToLower(cul) == "true") {
+                if (File.Exists(Path.Combine(b4pdir, "characters\\char7.gcc"))) {
                     htStreams.Add("_main_c1", new CStreamReader(Path.Combine(b4pdir, "characters\\char7.gcc"), Encoding.UTF8));
                     string sVar28 = ((StreamReader)htStreams["_main_c1"]).ReadLine();
                     string sVar29 = sVar28 == null ? "@eof@" : sVar28;
@@ -210,7 +209,7 @@ namespace Dbasic {
                     __main_menuc7.Text = sVar29;
                     __main_buttonc7.Text = sVar29;
                 }
-                if (File.Exists(Path.Combine(b4pdir, "characters\\char8.gcc")).ToString(cul).ToLower(cul) == "true") {
+                if (File.Exists(Path.Combine(b4pdir, "characters\\char8.gcc"))) {
                     htStreams.Add("_main_c1", new CStreamReader(Path.Combine(b4pdir, "characters\\char8.gcc"), Encoding.UTF8));
                     string sVar30 = ((StreamReader)htStreams["_main_c1"]).ReadLine();
                     string sVar31 = sVar30 == null ? "@eof@" : sVar30;
@@ -222,7 +221,7 @@ namespace Dbasic {
                     __main_menuc8.Text = sVar31;
                     __main_buttonc8.Text = sVar31;
                 }
-                if (File.Exists(Path.Combine(b4pdir, "LastChar.gcx")).ToString(cul).ToLower(cul) == "false") {
+                if (!File.Exists(Path.Combine(b4pdir, "LastChar.gcx"))) {
                 } else {
                     // This file uses its own key "_main_q1", which does not clash with "_main_c1".
                     htStreams.Add("_main_q1", new CStreamReader(Path.Combine(b4pdir, "LastChar.gcx"), Encoding.UTF8));
@@ -240,91 +239,91 @@ namespace Dbasic {
                             case "1":
                                 // Each case checks exactly one entry and unchecks the other seven,
                                 // so at most one character is marked as the last used.
-                                __main_menuc1.Checked = bool.Parse("true".ToLower(cul));
-                                __main_menuc2.Checked = bool.Parse("false".ToLower(cul));
-                                __main_menuc3.Checked = bool.Parse("false".ToLower(cul));
-                                __main_menuc4.Checked = bool.Parse("false".ToLower(cul));
-                                __main_menuc5.Checked = bool.Parse("false".ToLower(cul));
-                                __main_menuc6.Checked = bool.Parse("false".ToLower(cul));
-                                __main_menuc7.Checked = bool.Parse("false".ToLower(cul));
-                                __main_menuc8.Checked = bool.Parse("false".ToLower(cul));
+                                __main_menuc1.Checked = true;
+                                __main_menuc2.Checked = false;
+                                __main_menuc3.Checked = false;
+                                __main_menuc4.Checked = false;
+                                __main_menuc5.Checked = false;
+                                __main_menuc6.Checked = false;
+                                __main_menuc7.Checked = false;
+                                __main_menuc8.Checked = false;
                                 blVar34 = true;
                                 break;
                             case "2":
-                                __main_menuc1.Checked = bool.Parse("false".ToLower(cul));
-                                __main_menuc2.Checked = bool.Parse("true".ToLower(cul));
-                                __main_menuc3.Checked = bool.Parse("false".ToLower(cul));
-                                __main_menuc4.Checked = bool.Parse("false".ToLower(cul));
-                                __main_menuc5.Checked = bool.Parse("false".ToLower(cul));
-                                __main_menuc6.Checked = bool.Parse("false".ToLower(cul));
-                                __main_menuc7.Checked = bool.Parse("false".ToLower(cul));
-                                __main_menuc8.Checked = bool.Parse("false".ToLower(cul));
+                                __main_menuc1.Checked = false;
+                                __main_menuc2.Checked = true;
+                                __main_menuc3.Checked = false;
+                                __main_menuc4.Checked = false;
+                                __main_menuc5.Checked = false;
+                                __main_menuc6.Checked = false;
+                                __main_menuc7.Checked = false;
+                                __main_menuc8.Checked = false;
                                 blVar34 = true;
                                 break;
                             case "3":
-                                __main_menuc1.Checked = bool.Parse("false".ToLower(cul));
-                                __main_menuc2.Checked = bool.Parse("false".ToLower(cul));
-                                __main_menuc3.Checked = bool.Parse("true".ToLower(cul));
-                                __main_menuc4.Checked = bool.Parse("false".ToLower(cul));
-                                __main_menuc5.Checked = bool.Parse("false".ToLower(cul));
-                                __main_menuc6.Checked = bool.Parse("false".ToLower(cul));
-                                __main_menuc7.Checked = bool.Parse("false".ToLower(cul));
-                                __main_menuc8.Checked = bool.Parse("false".ToLower(cul));
+                                __main_menuc1.Checked = false;
+                                __main_menuc2.Checked = false;
+                                __main_menuc3.Checked = true;
+                                __main_menuc4.Checked = false;
+                                __main_menuc5.Checked = false;
+                                __main_menuc6.Checked = false;
+                                __main_menuc7.Checked = false;
+                                __main_menuc8.Checked = false;
                                 blVar34 = true;
                                 break;
                             case "4":
-                                __main_menuc1.Checked = bool.Parse("false".ToLower(cul));
-                                __main_menuc2.Checked = bool.Parse("false".ToLower(cul));
-                                __main_menuc3.Checked = bool.Parse("false".ToLower(cul));
-                                __main_menuc4.Checked = bool.Parse("true".ToLower(cul));
-                                __main_menuc5.Checked = bool.Parse("false".ToLower(cul));
-                                __main_menuc6.Checked = bool.Parse("false".ToLower(cul));
-                                __main_menuc7.Checked = bool.Parse("false".ToLower(cul));
-                                __main_menuc8.Checked = bool.Parse("false".ToLower(cul));
+                                __main_menuc1.Checked = false;
+                                __main_menuc2.Checked = false;
+                                __main_menuc3.Checked = false;
+                                __main_menuc4.Checked = true;
+                                __main_menuc5.Checked = false;
+                                __main_menuc6.Checked = false;
+                                __main_menuc7.Checked = false;
+                                __main_menuc8.Checked = false;
                                 blVar34 = true;
                                 break;
                             case "5":
-                                __main_menuc1.Checked = bool.Parse("false".ToLower(cul));
-                                __main_menuc2.Checked = bool.Parse("false".ToLower(cul));
-                                __main_menuc3.Checked = bool.Parse("false".ToLower(cul));
-                                __main_menuc4.Checked = bool.Parse("false".ToLower(cul));
-                                __main_menuc5.Checked = bool.Parse("true".ToLower(cul));
-                                __main_menuc6.Checked = bool.Parse("false".ToLower(cul));
-                                __main_menuc7.Checked = bool.Parse("false".ToLower(cul));
-                                __main_menuc8.Checked = bool.Parse("false".ToLower(cul));
+                                __main_menuc1.Checked = false;
+                                __main_menuc2.Checked = false;
+                                __main_menuc3.Checked = false;
+                                __main_menuc4.Checked = false;
+                                __main_menuc5.Checked = true;
+                                __main_menuc6.Checked = false;
+                                __main_menuc7.Checked = false;
+                                __main_menuc8.Checked = false;
                                 blVar34 = true;
                                 break;
                             case "6":
-                                __main_menuc1.Checked = bool.Parse("false".ToLower(cul));
-                                __main_menuc2.Checked = bool.Parse("false".ToLower(cul));
-                                __main_menuc3.Checked = bool.Parse("false".ToLower(cul));
-                                __main_menuc4.Checked = bool.Parse("false".ToLower(cul));
-                                __main_menuc5.Checked = bool.Parse("false".ToLower(cul));
-                                __main_menuc6.Checked = bool.Parse("true".ToLower(cul));
-                                __main_menuc7.Checked = bool.Parse("false".ToLower(cul));
-                                __main_menuc8.Checked = bool.Parse("false".ToLower(cul));
+                                __main_menuc1.Checked = false;
+                                __main_menuc2.Checked = false;
+                                __main_menuc3.Checked = false;
+                                __main_menuc4.Checked = false;
+                                __main_menuc5.Checked = false;
+                                __main_menuc6.Checked = true;
+                                __main_menuc7.Checked = false;
+                                __main_menuc8.Checked = false;
                                 blVar34 = true;
                                 break;
                             case "7":
-                                __main_menuc1.Checked = bool.Parse("false".ToLower(cul));
-                                __main_menuc2.Checked = bool.Parse("false".ToLower(cul));
-                                __main_menuc3.Checked = bool.Parse("false".ToLower(cul));
-                                __main_menuc4.Checked = bool.Parse("false".ToLower(cul));
-                                __main_menuc5.Checked = bool.Parse("false".ToLower(cul));
-                                __main_menuc6.Checked = bool.Parse("false".ToLower(cul));
-                                __main_menuc7.Checked = bool.Parse("true".ToLower(cul));
-                                __main_menuc8.Checked = bool.Parse("false".ToLower(cul));
+                                __main_menuc1.Checked = false;
+                                __main_menuc2.Checked = false;
+                                __main_menuc3.Checked = false;
+                                __main_menuc4.Checked = false;
+                                __main_menuc5.Checked = false;
+                                __main_menuc6.Checked = false;
+                                __main_menuc7.Checked = true;
+                                __main_menuc8.Checked = false;
                                 blVar34 = true;
                                 break;
                             case "8":
-                                __main_menuc1.Checked = bool.Parse("false".ToLower(cul));
-                                __main_menuc2.Checked = bool.Parse("false".ToLower(cul));
-                                __main_menuc3.Checked = bool.Parse("false".ToLower(cul));
-                                __main_menuc4.Checked = bool.Parse("false".ToLower(cul));
-                                __main_menuc5.Checked = bool.Parse("false".ToLower(cul));
-                                __main_menuc6.Checked = bool.Parse("false".ToLower(cul));
-                                __main_menuc7.Checked = bool.Parse("false".ToLower(cul));
-                                __main_menuc8.Checked = bool.Parse("true".ToLower(cul));
+                                __main_menuc1.Checked = false;
+                                __main_menuc2.Checked = false;
+                                __main_menuc3.Checked = false;
+                                __main_menuc4.Checked = false;
+                                __main_menuc5.Checked = false;
+                                __main_menuc6.Checked = false;
+                                __main_menuc7.Checked = false;
+                                __main_menuc8.Checked = true;
                                 blVar34 = true;
                                 break;
                         }

@@ -25,9 +25,9 @@ namespace Dbasic
 				// Shows the wait cursor and disables the screens and files menus for the duration
 				// of the save; both are restored at the end of the try block, or by the catch and
 				// ShowError after an exception.
-				System.Windows.Forms.Cursor.Current = "true".ToLower() == "true" ?System.Windows.Forms.Cursors.WaitCursor : System.Windows.Forms.Cursors.Default;
-				__main_menuscreens.Enabled = "false".ToLower() == "true" ;
-				__main_menufiles.Enabled = "false".ToLower() == "true" ;
+				System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.WaitCursor;
+				__main_menuscreens.Enabled = false;
+				__main_menufiles.Enabled = false;
 				// Recalculates derived values before they are read, so the var__main_ fields
 				// written below reflect the current form.
 				__main_calculatechar();
@@ -35,35 +35,35 @@ namespace Dbasic
 				// Every checked slot writes its number, one per line; the slot checks are
 				// independent ifs, so if more than one slot is checked LastChar.gcx gets several
 				// lines.
-				if(__main_menuc1.Checked.ToString(Dbasic.b4p.cul).ToLower() == "true" )
+				if(__main_menuc1.Checked)
 				{
 					((StreamWriter) htStreams["_main_q1"]).WriteLine(1);
 				}
-				if(__main_menuc2.Checked.ToString(Dbasic.b4p.cul).ToLower() == "true" )
+				if(__main_menuc2.Checked)
 				{
 					((StreamWriter) htStreams["_main_q1"]).WriteLine(2);
 				}
-				if(__main_menuc3.Checked.ToString(Dbasic.b4p.cul).ToLower() == "true" )
+				if(__main_menuc3.Checked)
 				{
 					((StreamWriter) htStreams["_main_q1"]).WriteLine(3);
 				}
-				if(__main_menuc4.Checked.ToString(Dbasic.b4p.cul).ToLower() == "true" )
+				if(__main_menuc4.Checked)
 				{
 					((StreamWriter) htStreams["_main_q1"]).WriteLine(4);
 				}
-				if(__main_menuc5.Checked.ToString(Dbasic.b4p.cul).ToLower() == "true" )
+				if(__main_menuc5.Checked)
 				{
 					((StreamWriter) htStreams["_main_q1"]).WriteLine(5);
 				}
-				if(__main_menuc6.Checked.ToString(Dbasic.b4p.cul).ToLower() == "true" )
+				if(__main_menuc6.Checked)
 				{
 					((StreamWriter) htStreams["_main_q1"]).WriteLine(6);
 				}
-				if(__main_menuc7.Checked.ToString(Dbasic.b4p.cul).ToLower() == "true" )
+				if(__main_menuc7.Checked)
 				{
 					((StreamWriter) htStreams["_main_q1"]).WriteLine(7);
 				}
-				if(__main_menuc8.Checked.ToString(Dbasic.b4p.cul).ToLower() == "true" )
+				if(__main_menuc8.Checked)
 				{
 					((StreamWriter) htStreams["_main_q1"]).WriteLine(8);
 				}
@@ -73,7 +73,7 @@ namespace Dbasic
 				// number keeps the last matching slot, so with several checked slots the highest
 				// one wins. If no slot is checked, number stays "" and the writer is opened on
 				// b4pdir itself, which throws and lands in the catch.
-				if(__main_menuc1.Checked.ToString(Dbasic.b4p.cul).ToLower() == "true" )
+				if(__main_menuc1.Checked)
 				{
 					number = "characters" + "\\" + "char1.gcc";
 					// The slot's menu item and button take the character name, so the slot list
@@ -81,43 +81,43 @@ namespace Dbasic
 					__main_menuc1.Text = __main_textname.Text;
 					__main_buttonc1.Text = __main_textname.Text;
 				}
-				if(__main_menuc2.Checked.ToString(Dbasic.b4p.cul).ToLower() == "true" )
+				if(__main_menuc2.Checked)
 				{
 					number = "characters" + "\\" + "char2.gcc";
 					__main_menuc2.Text = __main_textname.Text;
 					__main_buttonc2.Text = __main_textname.Text;
 				}
-				if(__main_menuc3.Checked.ToString(Dbasic.b4p.cul).ToLower() == "true" )
+				if(__main_menuc3.Checked)
 				{
 					number = "characters" + "\\" + "char3.gcc";
 					__main_menuc3.Text = __main_textname.Text;
 					__main_buttonc3.Text = __main_textname.Text;
 				}
-				if(__main_menuc4.Checked.ToString(Dbasic.b4p.cul).ToLower() == "true" )
+				if(__main_menuc4.Checked)
 				{
 					number = "characters" + "\\" + "char4.gcc";
 					__main_menuc4.Text = __main_textname.Text;
 					__main_buttonc4.Text = __main_textname.Text;
 				}
-				if(__main_menuc5.Checked.ToString(Dbasic.b4p.cul).ToLower() == "true" )
+				if(__main_menuc5.Checked)
 				{
 					number = "characters" + "\\" + "char5.gcc";
 					__main_menuc5.Text = __main_textname.Text;
 					__main_buttonc5.Text = __main_textname.Text;
 				}
-				if(__main_menuc6.Checked.ToString(Dbasic.b4p.cul).ToLower() == "true" )
+				if(__main_menuc6.Checked)
 				{
 					number = "characters" + "\\" + "char6.gcc";
 					__main_menuc6.Text = __main_textname.Text;
 					__main_buttonc6.Text = __main_textname.Text;
 				}
-				if(__main_menuc7.Checked.ToString(Dbasic.b4p.cul).ToLower() == "true" )
+				if(__main_menuc7.Checked)
 				{
 					number = "characters" + "\\" + "char7.gcc";
 					__main_menuc7.Text = __main_textname.Text;
 					__main_buttonc7.Text = __main_textname.Text;
 				}
-				if(__main_menuc8.Checked.ToString(Dbasic.b4p.cul).ToLower() == "true" )
+				if(__main_menuc8.Checked)
 				{
 					number = "characters" + "\\" + "char8.gcc";
 					__main_menuc8.Text = __main_textname.Text;
@@ -182,35 +182,35 @@ namespace Dbasic
 				if (htStreams.Contains("_main_c1")) {((IStream) htStreams["_main_c1"]).Close(); htStreams.Remove("_main_c1"); GC.Collect();}
 				// The same slot selection builds the description file name, for example
 				// "characters\char3 Desc.gcc" for slot 3.
-				if(__main_menuc1.Checked.ToString(Dbasic.b4p.cul).ToLower() == "true" )
+				if(__main_menuc1.Checked)
 				{
 					number = "characters" + "\\" + "char1" + " " + "Desc.gcc";
 				}
-				if(__main_menuc2.Checked.ToString(Dbasic.b4p.cul).ToLower() == "true" )
+				if(__main_menuc2.Checked)
 				{
 					number = "characters" + "\\" + "char2" + " " + "Desc.gcc";
 				}
-				if(__main_menuc3.Checked.ToString(Dbasic.b4p.cul).ToLower() == "true" )
+				if(__main_menuc3.Checked)
 				{
 					number = "characters" + "\\" + "char3" + " " + "Desc.gcc";
 				}
-				if(__main_menuc4.Checked.ToString(Dbasic.b4p.cul).ToLower() == "true" )
+				if(__main_menuc4.Checked)
 				{
 					number = "characters" + "\\" + "char4" + " " + "Desc.gcc";
 				}
-				if(__main_menuc5.Checked.ToString(Dbasic.b4p.cul).ToLower() == "true" )
+				if(__main_menuc5.Checked)
 				{
 					number = "characters" + "\\" + "char5" + " " + "Desc.gcc";
 				}
-				if(__main_menuc6.Checked.ToString(Dbasic.b4p.cul).ToLower() == "true" )
+				if(__main_menuc6.Checked)
 				{
 					number = "characters" + "\\" + "char6" + " " + "Desc.gcc";
 				}
-				if(__main_menuc7.Checked.ToString(Dbasic.b4p.cul).ToLower() == "true" )
+				if(__main_menuc7.Checked)
 				{
 					number = "characters" + "\\" + "char7" + " " + "Desc.gcc";
 				}
-				if(__main_menuc8.Checked.ToString(Dbasic.b4p.cul).ToLower() == "true" )
+				if(__main_menuc8.Checked)
 				{
 					number = "characters" + "\\" + "char8" + " " + "Desc.gcc";
 				}
@@ -221,35 +221,35 @@ namespace Dbasic
 				if (htStreams.Contains("_main_c1")) {((IStream) htStreams["_main_c1"]).Close(); htStreams.Remove("_main_c1"); GC.Collect();}
 				// The equipment text goes to "charN Equip.gcc", chosen the same way as the file
 				// names above.
-				if(__main_menuc1.Checked.ToString(Dbasic.b4p.cul).ToLower() == "true" )
+				if(__main_menuc1.Checked)
 				{
 					number = "characters" + "\\" + "char1" + " " + "Equip.gcc";
 				}
-				if(__main_menuc2.Checked.ToString(Dbasic.b4p.cul).ToLower() == "true" )
+				if(__main_menuc2.Checked)
 				{
 					number = "characters" + "\\" + "char2" + " " + "Equip.gcc";
 				}
-				if(__main_menuc3.Checked.ToString(Dbasic.b4p.cul).ToLower() == "true" )
+				if(__main_menuc3.Checked)
 				{
 					number = "characters" + "\\" + "char3" + " " + "Equip.gcc";
 				}
-				if(__main_menuc4.Checked.ToString(Dbasic.b4p.cul).ToLower() == "true" )
+				if(__main_menuc4.Checked)
 				{
 					number = "characters" + "\\" + "char4" + " " + "Equip.gcc";
 				}
-				if(__main_menuc5.Checked.ToString(Dbasic.b4p.cul).ToLower() == "true" )
+				if(__main_menuc5.Checked)
 				{
 					number = "characters" + "\\" + "char5" + " " + "Equip.gcc";
 				}
-				if(__main_menuc6.Checked.ToString(Dbasic.b4p.cul).ToLower() == "true" )
+				if(__main_menuc6.Checked)
 				{
 					number = "characters" + "\\" + "char6" + " " + "Equip.gcc";
 				}
-				if(__main_menuc7.Checked.ToString(Dbasic.b4p.cul).ToLower() == "true" )
+				if(__main_menuc7.Checked)
 				{
 					number = "characters" + "\\" + "char7" + " " + "Equip.gcc";
 				}
-				if(__main_menuc8.Checked.ToString(Dbasic.b4p.cul).ToLower() == "true" )
+				if(__main_menuc8.Checked)
 				{
 					number = "characters" + "\\" + "char8" + " " + "Equip.gcc";
 				}
@@ -257,35 +257,35 @@ namespace Dbasic
 				((StreamWriter) htStreams["_main_c1"]).Write("" + __main_textboxequip.Text);
 				if (htStreams.Contains("_main_c1")) {((IStream) htStreams["_main_c1"]).Close(); htStreams.Remove("_main_c1"); GC.Collect();}
 				// The items text goes to "charN Items.gcc", chosen the same way.
-				if(__main_menuc1.Checked.ToString(Dbasic.b4p.cul).ToLower() == "true" )
+				if(__main_menuc1.Checked)
 				{
 					number = "characters" + "\\" + "char1" + " " + "Items.gcc";
 				}
-				if(__main_menuc2.Checked.ToString(Dbasic.b4p.cul).ToLower() == "true" )
+				if(__main_menuc2.Checked)
 				{
 					number = "characters" + "\\" + "char2" + " " + "Items.gcc";
 				}
-				if(__main_menuc3.Checked.ToString(Dbasic.b4p.cul).ToLower() == "true" )
+				if(__main_menuc3.Checked)
 				{
 					number = "characters" + "\\" + "char3" + " " + "Items.gcc";
 				}
-				if(__main_menuc4.Checked.ToString(Dbasic.b4p.cul).ToLower() == "true" )
+				if(__main_menuc4.Checked)
 				{
 					number = "characters" + "\\" + "char4" + " " + "Items.gcc";
 				}
-				if(__main_menuc5.Checked.ToString(Dbasic.b4p.cul).ToLower() == "true" )
+				if(__main_menuc5.Checked)
 				{
 					number = "characters" + "\\" + "char5" + " " + "Items.gcc";
 				}
-				if(__main_menuc6.Checked.ToString(Dbasic.b4p.cul).ToLower() == "true" )
+				if(__main_menuc6.Checked)
 				{
 					number = "characters" + "\\" + "char6" + " " + "Items.gcc";
 				}
-				if(__main_menuc7.Checked.ToString(Dbasic.b4p.cul).ToLower() == "true" )
+				if(__main_menuc7.Checked)
 				{
 					number = "characters" + "\\" + "char7" + " " + "Items.gcc";
 				}
-				if(__main_menuc8.Checked.ToString(Dbasic.b4p.cul).ToLower() == "true" )
+				if(__main_menuc8.Checked)
 				{
 					number = "characters" + "\\" + "char8" + " " + "Items.gcc";
 				}
@@ -293,35 +293,35 @@ namespace Dbasic
 				((StreamWriter) htStreams["_main_c1"]).Write("" + __main_textboxitems.Text);
 				if (htStreams.Contains("_main_c1")) {((IStream) htStreams["_main_c1"]).Close(); htStreams.Remove("_main_c1"); GC.Collect();}
 				// The skills list goes to "charN Skills.gcc", chosen the same way.
-				if(__main_menuc1.Checked.ToString(Dbasic.b4p.cul).ToLower() == "true" )
+				if(__main_menuc1.Checked)
 				{
 					number = "characters" + "\\" + "char1" + " " + "Skills.gcc";
 				}
-				if(__main_menuc2.Checked.ToString(Dbasic.b4p.cul).ToLower() == "true" )
+				if(__main_menuc2.Checked)
 				{
 					number = "characters" + "\\" + "char2" + " " + "Skills.gcc";
 				}
-				if(__main_menuc3.Checked.ToString(Dbasic.b4p.cul).ToLower() == "true" )
+				if(__main_menuc3.Checked)
 				{
 					number = "characters" + "\\" + "char3" + " " + "Skills.gcc";
 				}
-				if(__main_menuc4.Checked.ToString(Dbasic.b4p.cul).ToLower() == "true" )
+				if(__main_menuc4.Checked)
 				{
 					number = "characters" + "\\" + "char4" + " " + "Skills.gcc";
 				}
-				if(__main_menuc5.Checked.ToString(Dbasic.b4p.cul).ToLower() == "true" )
+				if(__main_menuc5.Checked)
 				{
 					number = "characters" + "\\" + "char5" + " " + "Skills.gcc";
 				}
-				if(__main_menuc6.Checked.ToString(Dbasic.b4p.cul).ToLower() == "true" )
+				if(__main_menuc6.Checked)
 				{
 					number = "characters" + "\\" + "char6" + " " + "Skills.gcc";
 				}
-				if(__main_menuc7.Checked.ToString(Dbasic.b4p.cul).ToLower() == "true" )
+				if(__main_menuc7.Checked)
 				{
 					number = "characters" + "\\" + "char7" + " " + "Skills.gcc";
 				}
-				if(__main_menuc8.Checked.ToString(Dbasic.b4p.cul).ToLower() == "true" )
+				if(__main_menuc8.Checked)
 				{
 					number = "characters" + "\\" + "char8" + " " + "Skills.gcc";
 				}
@@ -337,35 +337,35 @@ namespace Dbasic
 				if (htStreams.Contains("_main_c1")) {((IStream) htStreams["_main_c1"]).Close(); htStreams.Remove("_main_c1"); GC.Collect();}
 				// The spells file name uses a lowercase "spells", unlike the capitalised suffixes
 				// of the other files, for example "characters\char2 spells.gcc".
-				if(__main_menuc1.Checked.ToString(Dbasic.b4p.cul).ToLower() == "true" )
+				if(__main_menuc1.Checked)
 				{
 					number = "characters" + "\\" + "char1 spells.gcc";
 				}
-				if(__main_menuc2.Checked.ToString(Dbasic.b4p.cul).ToLower() == "true" )
+				if(__main_menuc2.Checked)
 				{
 					number = "characters" + "\\" + "char2 spells.gcc";
 				}
-				if(__main_menuc3.Checked.ToString(Dbasic.b4p.cul).ToLower() == "true" )
+				if(__main_menuc3.Checked)
 				{
 					number = "characters" + "\\" + "char3 spells.gcc";
 				}
-				if(__main_menuc4.Checked.ToString(Dbasic.b4p.cul).ToLower() == "true" )
+				if(__main_menuc4.Checked)
 				{
 					number = "characters" + "\\" + "char4 spells.gcc";
 				}
-				if(__main_menuc5.Checked.ToString(Dbasic.b4p.cul).ToLower() == "true" )
+				if(__main_menuc5.Checked)
 				{
 					number = "characters" + "\\" + "char5 spells.gcc";
 				}
-				if(__main_menuc6.Checked.ToString(Dbasic.b4p.cul).ToLower() == "true" )
+				if(__main_menuc6.Checked)
 				{
 					number = "characters" + "\\" + "char6 spells.gcc";
 				}
-				if(__main_menuc7.Checked.ToString(Dbasic.b4p.cul).ToLower() == "true" )
+				if(__main_menuc7.Checked)
 				{
 					number = "characters" + "\\" + "char7 spells.gcc";
 				}
-				if(__main_menuc8.Checked.ToString(Dbasic.b4p.cul).ToLower() == "true" )
+				if(__main_menuc8.Checked)
 				{
 					number = "characters" + "\\" + "char8 spells.gcc";
 				}
@@ -380,17 +380,17 @@ namespace Dbasic
 				}
 				if (htStreams.Contains("_main_c1")) {((IStream) htStreams["_main_c1"]).Close(); htStreams.Remove("_main_c1"); GC.Collect();}
 				// Restores the default cursor and re-enables both menus.
-				System.Windows.Forms.Cursor.Current = "false".ToLower() == "true" ?System.Windows.Forms.Cursors.WaitCursor : System.Windows.Forms.Cursors.Default;
-				__main_menuscreens.Enabled = "true".ToLower() == "true" ;
-				__main_menufiles.Enabled = "true".ToLower() == "true" ;
+				System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.Default;
+				__main_menuscreens.Enabled = true;
+				__main_menufiles.Enabled = true;
 				ret_ = "";
 			}
 			catch(Exception exc)
 			{
 				if (htStreams.Contains("_main_q1")) {((IStream) htStreams["_main_q1"]).Close(); htStreams.Remove("_main_q1");}
 				if (htStreams.Contains("_main_c1")) {((IStream) htStreams["_main_c1"]).Close(); htStreams.Remove("_main_c1");}
-				__main_menuscreens.Enabled = "true".ToLower() == "true" ;
-				__main_menufiles.Enabled = "true".ToLower() == "true" ;
+				__main_menuscreens.Enabled = true;
+				__main_menufiles.Enabled = true;
 				ShowError(exc, "_main_buttonsave_click"); ret_ = "";
 			}
 			return ret_;

@@ -106,8 +106,8 @@ namespace Dbasic {
                 Directory.CreateDirectory(Path.Combine(this.b4pdir, @"SpellWeb"));
                 // The false argument means overwrite rather than append, so every export replaces
                 // the previous pages.
-                htStreams.Add("_main_wsc0", new Dbasic.CStreamWriter(Path.Combine(this.b4pdir, @"SpellWeb\GSpells.htm"), bool.Parse("false".ToLower(cul)), System.Text.Encoding.UTF8));
-                htStreams.Add("_main_wsc1", new Dbasic.CStreamWriter(Path.Combine(this.b4pdir, @"SpellWeb\GSpellsContents.htm"), bool.Parse("false".ToLower(cul)), System.Text.Encoding.UTF8));
+                htStreams.Add("_main_wsc0", new Dbasic.CStreamWriter(Path.Combine(this.b4pdir, @"SpellWeb\GSpells.htm"), false, System.Text.Encoding.UTF8));
+                htStreams.Add("_main_wsc1", new Dbasic.CStreamWriter(Path.Combine(this.b4pdir, @"SpellWeb\GSpellsContents.htm"), false, System.Text.Encoding.UTF8));
                 ((StreamWriter)(htStreams["_main_wsc0"])).WriteLine(@"<html>");
                 ((StreamWriter)(htStreams["_main_wsc0"])).WriteLine(@"<frameset rows=" + ((char)(34)).ToString(cul) + @"*" + ((char)(34)).ToString(cul) + @" cols=" + ((char)(34)).ToString(cul) + @"177,841" + ((char)(34)).ToString(cul) + @">");
                 ((StreamWriter)(htStreams["_main_wsc0"])).WriteLine(@"<frame name=" + ((char)(34)).ToString(cul) + @"left" + ((char)(34)).ToString(cul) + @" src=" + ((char)(34)).ToString(cul) + @"GSpellsContents.htm" + ((char)(34)).ToString(cul) + @" />");
@@ -178,13 +178,13 @@ namespace Dbasic {
                             // A new page writer is opened for every spell under the same key. The
                             // branches below must always close and remove it, or the next Add
                             // throws.
-                            htStreams.Add("_main_wsp3", new Dbasic.CStreamWriter(Path.Combine(this.b4pdir, @"SpellWeb\" + var__main_lowertablename2 + @".htm"), bool.Parse("false".ToLower(cul)), System.Text.Encoding.UTF8));
+                            htStreams.Add("_main_wsp3", new Dbasic.CStreamWriter(Path.Combine(this.b4pdir, @"SpellWeb\" + var__main_lowertablename2 + @".htm"), false, System.Text.Encoding.UTF8));
                             // The spell text is expected in spells\<name>.gcl. The raw name is
                             // used here, not the cleaned one.
                             var__main_spellfilename = @"spells\" + var__main_celementfilename + @".gcl";
                             // A missing file is reported inside the contents list and not as an
                             // error. The page file created above stays empty.
-                            if ((bool.Parse(File.Exists(Path.Combine(this.b4pdir, var__main_spellfilename)).ToString(cul).ToLower(cul)) == bool.Parse("false"))) {
+                            if (!File.Exists(Path.Combine(this.b4pdir, var__main_spellfilename))) {
                                 ((StreamWriter)(htStreams["_main_wsc1"])).WriteLine(@" Spell file for " + var__main_spellfilename + @" is missing or misnamed!");
                                 // "_main_wsl1" is only opened in the other branch. This check just
                                 // keeps the key free for later spells.
@@ -263,7 +263,7 @@ namespace Dbasic {
                     System.GC.Collect();
                 }
                 // The condition is always false, so this just restores the normal cursor.
-                Cursor.Current = (bool.Parse(@"false".ToLower(cul))) ? Cursors.WaitCursor : Cursors.Default;
+                Cursor.Current = Cursors.Default;
                 __main_label23.Text = @"";
                 ((int)MessageBox.Show("Complete spellbook exported to HTM", @"", MessageBoxButtons.OK, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1)).ToString(cul);
                 return "";
@@ -549,14 +549,14 @@ namespace Dbasic {
         private string __main_menuc5_click() {
             try {
                 __main_buttonsave_click();
-                __main_menuc1.Checked = bool.Parse(@"false".ToLower(cul));
-                __main_menuc2.Checked = bool.Parse(@"false".ToLower(cul));
-                __main_menuc3.Checked = bool.Parse(@"false".ToLower(cul));
-                __main_menuc4.Checked = bool.Parse(@"false".ToLower(cul));
-                __main_menuc5.Checked = bool.Parse(@"true".ToLower(cul));
-                __main_menuc6.Checked = bool.Parse(@"false".ToLower(cul));
-                __main_menuc7.Checked = bool.Parse(@"false".ToLower(cul));
-                __main_menuc8.Checked = bool.Parse(@"false".ToLower(cul));
+                __main_menuc1.Checked = false;
+                __main_menuc2.Checked = false;
+                __main_menuc3.Checked = false;
+                __main_menuc4.Checked = false;
+                __main_menuc5.Checked = true;
+                __main_menuc6.Checked = false;
+                __main_menuc7.Checked = false;
+                __main_menuc8.Checked = false;
                 __main_buttonload_click();
                 return "";
             }
@@ -572,14 +572,14 @@ namespace Dbasic {
         private string __main_menuc6_click() {
             try {
                 __main_buttonsave_click();
-                __main_menuc1.Checked = bool.Parse(@"false".ToLower(cul));
-                __main_menuc2.Checked = bool.Parse(@"false".ToLower(cul));
-                __main_menuc3.Checked = bool.Parse(@"false".ToLower(cul));
-                __main_menuc4.Checked = bool.Parse(@"false".ToLower(cul));
-                __main_menuc5.Checked = bool.Parse(@"false".ToLower(cul));
-                __main_menuc6.Checked = bool.Parse(@"true".ToLower(cul));
-                __main_menuc7.Checked = bool.Parse(@"false".ToLower(cul));
-                __main_menuc8.Checked = bool.Parse(@"false".ToLower(cul));
+                __main_menuc1.Checked = false;
+                __main_menuc2.Checked = false;
+                __main_menuc3.Checked = false;
+                __main_menuc4.Checked = false;
+                __main_menuc5.Checked = false;
+                __main_menuc6.Checked = true;
+                __main_menuc7.Checked = false;
+                __main_menuc8.Checked = false;
                 __main_buttonload_click();
                 return "";
             }
@@ -595,14 +595,14 @@ namespace Dbasic {
         private string __main_menuc7_click() {
             try {
                 __main_buttonsave_click();
-                __main_menuc1.Checked = bool.Parse(@"false".ToLower(cul));
-                __main_menuc2.Checked = bool.Parse(@"false".ToLower(cul));
-                __main_menuc3.Checked = bool.Parse(@"false".ToLower(cul));
-                __main_menuc4.Checked = bool.Parse(@"false".ToLower(cul));
-                __main_menuc5.Checked = bool.Parse(@"false".ToLower(cul));
-                __main_menuc6.Checked = bool.Parse(@"false".ToLower(cul));
-                __main_menuc7.Checked = bool.Parse(@"true".ToLower(cul));
-                __main_menuc8.Checked = bool.Parse(@"false".ToLower(cul));
+                __main_menuc1.Checked = false;
+                __main_menuc2.Checked = false;
+                __main_menuc3.Checked = false;
+                __main_menuc4.Checked = false;
+                __main_menuc5.Checked = false;
+                __main_menuc6.Checked = false;
+                __main_menuc7.Checked = true;
+                __main_menuc8.Checked = false;
                 __main_buttonload_click();
                 return "";
             }
@@ -618,14 +618,14 @@ namespace Dbasic {
         private string __main_menuc8_click() {
             try {
                 __main_buttonsave_click();
-                __main_menuc1.Checked = bool.Parse(@"false".ToLower(cul));
-                __main_menuc2.Checked = bool.Parse(@"false".ToLower(cul));
-                __main_menuc3.Checked = bool.Parse(@"false".ToLower(cul));
-                __main_menuc4.Checked = bool.Parse(@"false".ToLower(cul));
-                __main_menuc5.Checked = bool.Parse(@"false".ToLower(cul));
-                __main_menuc6.Checked = bool.Parse(@"false".ToLower(cul));
-                __main_menuc7.Checked = bool.Parse(@"false".ToLower(cul));
-                __main_menuc8.Checked = bool.Parse(@"true".ToLower(cul));
+                __main_menuc1.Checked = false;
+                __main_menuc2.Checked = false;
+                __main_menuc3.Checked = false;
+                __main_menuc4.Checked = false;
+                __main_menuc5.Checked = false;
+                __main_menuc6.Checked = false;
+                __main_menuc7.Checked = false;
+                __main_menuc8.Checked = true;
                 __main_buttonload_click();
                 return "";
             }
@@ -647,7 +647,7 @@ namespace Dbasic {
             double var__main_lasttable, var__main_lastspell;
         
             try {
-                htStreams.Add("_main_q1", new Dbasic.CStreamWriter(Path.Combine(this.b4pdir, @"temp.txt"), bool.Parse("false".ToLower(cul)), System.Text.Encoding.UTF8));
+                htStreams.Add("_main_q1", new Dbasic.CStreamWriter(Path.Combine(this.b4pdir, @"temp.txt"), false, System.Text.Encoding.UTF8));
                 var__main_i = "0";
                 var__main_lasttable = __main_combospelltable.Items.Count - 1;
                 while ((Double.Parse(var__main_i == "" ? "0" : var__main_i, cul) <= var__main_lasttable)) {
@@ -667,7 +667,7 @@ namespace Dbasic {
                         // The file is found by its raw name. Nothing is cleaned here, unlike the
                         // HTML page names.
                         var__main_spellname = @"spells\" + var__main_spellname + @".gcl";
-                        if ((bool.Parse(File.Exists(Path.Combine(this.b4pdir, var__main_spellname)).ToString(cul).ToLower(cul)) == bool.Parse("false"))) {
+                        if (!File.Exists(Path.Combine(this.b4pdir, var__main_spellname))) {
                             ((StreamWriter)(htStreams["_main_q1"])).WriteLine(@"File " + var__main_spellname + @" not found " + __main_combospelltable.Items[__main_combospelltable.SelectedIndex].ToString());
                         }
                         var__main_s = (Double.Parse(var__main_s == "" ? "0" : var__main_s, cul) + 1).ToString(cul);

@@ -560,7 +560,7 @@ namespace Dbasic
 				// The spell file is named after the stripped spell name and looked up under the
 				// program folder, as in "spells\Fireball.gcl".
 				var__main_sname = "spells\\" + var__main_sname1 + ".gcl";
-				if (Convert.ToString(System.IO.File.Exists(System.IO.Path.Combine(b4pdir, var__main_sname))).ToLower(cul) == "false"){
+				if (!System.IO.File.Exists(System.IO.Path.Combine(b4pdir, var__main_sname))){
 					Convert.ToString(MessageBox.Show("File " + var__main_sname + " not found", "", MessageBoxButtons.OK, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1));
 					functionReturnValue = "";
 					return functionReturnValue;
@@ -675,7 +675,7 @@ namespace Dbasic
 			string var__main_elem = "";
 			string var__main_buffer_tline = "";
 			try{
-				Cursor.Current = Convert.ToBoolean("true".ToLower(cul))?Cursors.WaitCursor:Cursors.Default;
+				Cursor.Current = Cursors.WaitCursor;
 				// The page is written into the characters folder and named after the character, as
 				// in "characters\Blankety Blank-Spellbook.htm". It is overwritten each time.
 				var__main_htmlfile = "characters\\" + __main_textname.Text + "-Spellbook.htm";
@@ -701,7 +701,7 @@ namespace Dbasic
 					var__main_elem = "spells\\" + var__main_sname + ".gcl";
 					// A missing spell file only shows a message. The export goes on with the next
 					// spell, and the page leaves that spell out.
-					if (Convert.ToString(System.IO.File.Exists(System.IO.Path.Combine(b4pdir, var__main_elem))).ToLower(cul) == "false"){
+					if (!System.IO.File.Exists(System.IO.Path.Combine(b4pdir, var__main_elem))){
 						Convert.ToString(MessageBox.Show("Spell file for " + __main_listboxspellsh.Items[!String.IsNullOrEmpty(var__main_i)?(int) ( Double.Parse(var__main_i, cul)):0].ToString() + " is missing or misnamed!", "", MessageBoxButtons.OK, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1));
 					}
 					else {
@@ -749,7 +749,7 @@ namespace Dbasic
 				}
 				// This puts back the default cursor that was set to busy at the start of the
 				// export.
-				Cursor.Current = Convert.ToBoolean("false".ToLower(cul))?Cursors.WaitCursor:Cursors.Default;
+				Cursor.Current = Cursors.Default;
 				Convert.ToString(MessageBox.Show(__main_textname.Text + " spellbook exported to HTM", "", MessageBoxButtons.OK, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1));
 				functionReturnValue = "";
 				return functionReturnValue;

@@ -94,7 +94,7 @@ private string __main_tablewpn_selectionchanged(string var__main_colname, string
 {
 try
 {
-__main_panelwpn.Visible = bool.Parse("true".ToLower(cul));
+__main_panelwpn.Visible = true;
 // A blank ID is stored as "0" before the cell is read as a number below.
 if (((string)__main_tablewpn.GetCell("ID", (int)(var__main_row == "" ? 0d : double.Parse(var__main_row, cul)), true) == ""))
 {
@@ -130,7 +130,7 @@ try
 {
 __main_formweapongrid.show();
 __main_displayweapongrid();
-__main_panelwpn.Visible = bool.Parse("false".ToLower(cul));
+__main_panelwpn.Visible = false;
 return "";
 }
 catch (Exception ex)
@@ -143,7 +143,7 @@ private string __main_buttonwpncancel_click()
 {
 try
 {
-__main_panelwpn.Visible = bool.Parse("false".ToLower(cul));
+__main_panelwpn.Visible = false;
 return "";
 }
 catch (Exception ex)
@@ -167,7 +167,7 @@ __main_comboboxwpn.SelectedIndex = 0;
 var__main_weapons[(int)(var__main_windex == "" ? 0d : double.Parse(var__main_windex, cul)), 1] = __main_comboboxwpn.SelectedIndex.ToString(cul);
 var__main_weapons[(int)(var__main_windex == "" ? 0d : double.Parse(var__main_windex, cul)), 3] = __main_textboxwpnnote.Text;
 __main_displayweapongrid();
-__main_panelwpn.Visible = bool.Parse("false".ToLower(cul));
+__main_panelwpn.Visible = false;
 return "";
 }
 catch (Exception ex)

@@ -103,7 +103,7 @@ namespace Dbasic
                     // The file name comes straight from wname under the Weapons folder beside
                     // b4pdir. If the file is missing, the summary becomes "No data" and grid
                     // columns 2 to 6 keep their earlier values.
-                    if (File.Exists(Path.Combine(b4pdir, a)).ToString(cul).ToLower(cul) == "true")
+                    if (File.Exists(Path.Combine(b4pdir, a)))
                     {
                         // The key "_main_w1" must not already be in htStreams. Add throws on a
                         // duplicate key, and the catch then reports the error with nothing else

@@ -420,11 +420,11 @@ namespace Dbasic
 				// puts on the form.
 				__main_formbasics.Text = "GreyChar v" + var__main_progversion;
 
-				__main_tablewpn.AddCol(typeof(string), "Name", 90, bool.Parse("false"));
-				__main_tablewpn.AddCol(typeof(string), "Stats", 250, bool.Parse("false"));
-				__main_tablewpn.AddCol(typeof(string), "Note", 150, bool.Parse("false"));
+				__main_tablewpn.AddCol(typeof(string), "Name", 90, false);
+				__main_tablewpn.AddCol(typeof(string), "Stats", 250, false);
+				__main_tablewpn.AddCol(typeof(string), "Note", 150, false);
 				// The ID column is given zero width so it can key each row without being visible.
-				__main_tablewpn.AddCol(typeof(string), "ID", 0, bool.Parse("false"));
+				__main_tablewpn.AddCol(typeof(string), "ID", 0, false);
 				// Only the size changes to 8 points; the table's existing font face and style are
 				// kept.
 				__main_tablewpn.Font = new Font(__main_tablewpn.Font.Name, (float)8.0, __main_tablewpn.Font.Style);
