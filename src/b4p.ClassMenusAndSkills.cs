@@ -293,9 +293,9 @@ namespace Dbasic {
   private  string __main_buttonaddskill_click() {
     string var__main_i= "";
 
-    double var__for1890end;
+    double var__foriend;
 
-    double var__for1890;
+    double var__fori;
 
     bool var__main_found;
     try {
@@ -304,17 +304,17 @@ namespace Dbasic {
       }
       else {
         var__main_i="0";
-        var__for1890end=(__main_listskillsh.Items.Count-1d);
-        var__for1890=VarToDouble(var__main_i);
+        var__foriend=(__main_listskillsh.Items.Count-1d);
+        var__fori=VarToDouble(var__main_i);
         var__main_found=false;
-        while (var__for1890<=var__for1890end) {
+        while (var__fori<=var__foriend) {
           if (__main_listskillsh.Items[VarToInt(var__main_i)].ToString()==__main_listskillsa.Items[__main_listskillsa.SelectedIndex].ToString()) {
             System.Windows.Forms.MessageBox.Show("Skill already added!", "", MessageBoxButtons.OK, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1);//msgbox "Skill already added!"
             var__main_found=true;
             break;
           }
-          var__for1890=var__for1890+(1);
-          var__main_i=DoubleToStr(var__for1890);
+          var__fori=var__fori+(1);
+          var__main_i=DoubleToStr(var__fori);
         }
         if (!var__main_found) {
           __main_listskillsh.Items.Add(__main_listskillsa.Items[__main_listskillsa.SelectedIndex].ToString());//listadd listskillsh, listskillsa.text
@@ -354,25 +354,25 @@ namespace Dbasic {
 
     string var__main_skillroll= "";
 
-    double var__for1905end;
+    double var__foriend;
 
-    double var__for1930end;
+    double var__forjend;
 
-    double var__for1905;
+    double var__fori;
 
-    double var__for1930;
+    double var__forj;
     try {
       var__main_hascharislevel="0";
       __main_labelskilldetails.Text="";
       var__main_i="0";
-      var__for1905end=(__main_listskillsh.Items.Count-1d);
-      var__for1905=VarToDouble(var__main_i);
-      while (var__for1905<=var__for1905end) {
+      var__foriend=(__main_listskillsh.Items.Count-1d);
+      var__fori=VarToDouble(var__main_i);
+      while (var__fori<=var__foriend) {
         var__main_hasskill="0";
         var__main_j="1";
-        var__for1930end=(var__main_skills[0, 0]==null) ? 0d : VarToDouble(var__main_skills[0, 0]);
-        var__for1930=VarToDouble(var__main_j);
-        while (var__for1930<=var__for1930end) {
+        var__forjend=(var__main_skills[0, 0]==null) ? 0d : VarToDouble(var__main_skills[0, 0]);
+        var__forj=VarToDouble(var__main_j);
+        while (var__forj<=var__forjend) {
           if (RCompareEqual(__main_listskillsh.Items[VarToInt(var__main_i)].ToString(), var__main_skills[VarToInt(var__main_j), 1] ?? "")) {
             var__main_hasskill="1";
             __main_labelskilldetails.Text=(__main_labelskilldetails.Text+var__main_skills[VarToInt(var__main_j), 1]+" ");
@@ -440,8 +440,8 @@ namespace Dbasic {
               __main_labelskilldetails.Text=__main_labelskilldetails.Text+", ";
             }
           }
-          var__for1930=var__for1930+(1);
-          var__main_j=DoubleToStr(var__for1930);
+          var__forj=var__forj+(1);
+          var__main_j=DoubleToStr(var__forj);
         }
         if (LCompareEqual(var__main_hasskill, "0")) {
           __main_labelskilldetails.Text=__main_labelskilldetails.Text+__main_listskillsh.Items[VarToInt(var__main_i)].ToString();
@@ -455,8 +455,8 @@ namespace Dbasic {
             __main_labelskilldetails.Text=__main_labelskilldetails.Text+", ";
           }
         }
-        var__for1905=var__for1905+(1);
-        var__main_i=DoubleToStr(var__for1905);
+        var__fori=var__fori+(1);
+        var__main_i=DoubleToStr(var__fori);
       }
       return "";
     } catch(Exception exception_){ShowError(exception_, "_main_listskillsh_selectionchanged");}

@@ -235,13 +235,12 @@ namespace Dbasic
             {
                 __main_listboxspellsa.Items.Clear();
                 fileName = var__main_value + ".gcs";
-                htStreams.Add((object)"_main_c2", (object)new CStreamReader((System.IO.Path.Combine(b4pdir, fileName)), System.Text.Encoding.UTF8));
+                htStreams.Add("_main_c2", new CStreamReader(System.IO.Path.Combine(b4pdir, fileName), System.Text.Encoding.UTF8));
                 counterText = "1";
                 for (limit = 1000, counter = counterText == "" ? 0 : double.Parse(counterText, cul); counter <= limit; )
                 {
-                    string __tempVar__ = ((System.IO.StreamReader)(htStreams["_main_c2"])).ReadLine();
-                    rawLine = __tempVar__;
-                    line = __tempVar__ == null ? ("@eof@") : (rawLine);
+                    rawLine = ((System.IO.StreamReader)(htStreams["_main_c2"])).ReadLine();
+                    line = rawLine == null ? ("@eof@") : (rawLine);
                     if (LCompareEqual(line, "@eof@"))
                     {
                         break;
@@ -250,13 +249,12 @@ namespace Dbasic
                     line = line + Other.SubString(var__main_value, (int)((var__main_value).Length - (1)), (1));
                     line = line + ")";
                     __main_listboxspellsa.Items.Add(line);
-                    double __t__;
-                    counter = __t__ = counter + 1; counterText = __t__.ToString(cul);
+                    counter = counter + 1; counterText = counter.ToString(cul);
                 }
-                if (htStreams.Contains((object)"_main_c2"))
+                if (htStreams.Contains("_main_c2"))
                 {
                     ((IStream)(htStreams["_main_c2"])).Close();
-                    htStreams.Remove((object)"_main_c2");
+                    htStreams.Remove("_main_c2");
                     System.GC.Collect();
                 }
                 __main_dispspellslevel();
