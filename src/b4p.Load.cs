@@ -80,12 +80,12 @@ namespace Dbasic
 
 				if (__main_menuc2.Checked)
 				{
-					__main_formbasics.BackColor = Color.FromArgb(-16711681);
+					__main_formbasics.BackColor = Color.Cyan;
 				}
 
 				if (__main_menuc3.Checked)
 				{
-					__main_formbasics.BackColor = Color.FromArgb(-256);
+					__main_formbasics.BackColor = Color.Yellow;
 				}
 
 				if (__main_menuc4.Checked)
@@ -95,7 +95,7 @@ namespace Dbasic
 
 				if (__main_menuc5.Checked)
 				{
-					__main_formbasics.BackColor = Color.FromArgb(-65536);
+					__main_formbasics.BackColor = Color.Red;
 				}
 
 				if (__main_menuc6.Checked)
@@ -105,7 +105,7 @@ namespace Dbasic
 
 				if (__main_menuc7.Checked)
 				{
-					__main_formbasics.BackColor = Color.FromArgb(-16776961);
+					__main_formbasics.BackColor = Color.Blue;
 				}
 
 				if (__main_menuc8.Checked)

@@ -36,7 +36,7 @@ namespace Program.Tests
 				run.Get<TextBox>("textname").Text = "Aragorn";
 				Assert.Equal(new[] { "Reset Blank character, are you really sure?", "Character reset" }, run.Said(() => run.Click("menuc2")));
 				Assert.Equal(new[] { false, true, false, false, false, false, false, false }, Checks(run));
-				Assert.Equal(Color.FromArgb(-16711681).ToArgb(), run.Get<Form>("formbasics").BackColor.ToArgb());
+				Assert.Equal(Color.Cyan.ToArgb(), run.Get<Form>("formbasics").BackColor.ToArgb());
 				Assert.Equal("Blankety Blank", run.Text("textname"));
 				Assert.Equal("Aragorn", run.Get<MenuItem>("menuc1").Text);
 				Assert.Equal("Aragorn", run.Text("buttonc1"));
